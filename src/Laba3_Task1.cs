@@ -1,0 +1,147 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Moves the airplane along z with jerk-driven motion between t1 and t2, where acceleration is A +
+/// B*t, and reports results at t3.
+/// </summary>
+public class Laba3_Task1 : MonoBehaviour
+{
+    [SerializeField] private TMP_InputField AInput;                     // Ввод коэффициента A
+    [SerializeField] private TMP_InputField BInput;                     // Ввод коэффициента В
+    [SerializeField] private TMP_InputField t1_Input;                   // Ввод времени начала равноускоренного
+    [SerializeField] private TMP_InputField t2_Input;                   // Ввод времени конеца равноускоренного
+    [SerializeField] private TMP_InputField t3_Input;                   // Ввод времени для рассчета
+
+    [SerializeField] private TextMeshProUGUI PathText;                  // Путь
+    [SerializeField] private TextMeshProUGUI SpeedText;                 // Скорость
+    [SerializeField] private TextMeshProUGUI BoostText;                 // Ускорение
+
+    [SerializeField] private Transform airplane;                        // Самолет
+
+    private float elapsedTime;                                          // Общее время с начала запуска
+    private float movingTime;                                           // Время с момента начала движения
+    private Vector3 startPosition;                                      // Начальная позиция самолета
+
+    // Переменные для хранения введенных значений
+    private float A;
+    private float B;
+
+    private float t1;
+    private float t2;
+    private float t3;
+
+    private bool isMoving = false;
+
+    private void Start()
+    {
+        // Сохраняем начальную позицию
+        startPosition = airplane.position;
+    }
+    private void Update()
+    {
+        if (isMoving)
+        {
+            elapsedTime += Time.deltaTime;
+
+            // Рассчитываем путь если объект находится в ускоренном участке
+            if (elapsedTime >= t1 && elapsedTime <= t2)
+            {
+                // Time is counted from t1, so the displacement and the formulas below start at
+                // zero at t1.
+                movingTime = elapsedTime - t1;
+
+                // s = A·t²/2 + B·t³/6, e.g. A = 2, B = 6, t = 1 gives 1 + 1 = 2 units along z.
+                float path = A * Mathf.Pow(movingTime, 2) / 2 + B * Mathf.Pow(movingTime, 3) / 6;
+                airplane.position = startPosition + new Vector3(0, 0, path);
+            }
+            else if (elapsedTime >= t2)
+            {
+                // Motion ends once t2 is reached; before t1 the plane stays at the start.
+                isMoving = false;
+            }
+
+            // Рассчитываем пройденный путь, скорость и ускорение в момент t3
+            if (elapsedTime >= t3)
+            {
+                float t1_elapsedTime = t2 - t1;
+                float t3_elapsedTime = t3 - t1;
+
+                if (t3_elapsedTime > 0 && t1_elapsedTime > 0)
+                {
+                    // Рассчитываем путь на участке движения методом интегрирования
+                    int steps = 10000;
+                    float stepSize = t1_elapsedTime / steps;
+                    float PathAiringTime = 0f;
+
+                    for (int i = 0; i < steps; i++)
+                    {
+                        float time = i * stepSize;
+                        float speed = A * time + (B * Mathf.Pow(time, 2)) / 2;
+                        PathAiringTime += Mathf.Abs(speed) * stepSize;
+                    }
+
+                    // Вычисления для t3
+                    float calculatedPath = A * t3_elapsedTime + (B * Mathf.Pow(t3_elapsedTime, 2)) / 2;
+                    // Acceleration at t3 measured from t1; it is shown as an integer.
+                    float calculatedSpeed = A + B * t3_elapsedTime;
+
+                    // Вывод данных на UI
+                    PathText.text = $"{PathAiringTime:F2}";
+                    SpeedText.text = $"{calculatedPath:F2}";
+                    BoostText.text = $"{calculatedSpeed:F0}";
+                }
+            }
+        }
+    }
+
+    public void StartMovement()
+    {
+        // Проверяем корректность ввода
+        if (!float.TryParse(AInput.text, out A))
+        {
+            AInput.text = "Ошибка ввода A!";
+            return;
+        }
+
+        if (!float.TryParse(BInput.text, out B))
+        {
+            BInput.text = "Ошибка ввода В!";
+            return;
+        }
+
+        if (!float.TryParse(t1_Input.text, out t1) || t1 <= 0)
+        {
+            t1_Input.text = "Ошибка ввода t1!";
+            return;
+        }
+
+        // Requires t1 < t2, and the next check requires t1 < t3 < t2, so the t3 results are always
+        // produced during the run.
+        if (!float.TryParse(t2_Input.text, out t2) || t2 <= 0 || t2 <= t1)
+        {
+            t2_Input.text = "Ошибка ввода t2!";
+            return;
+        }
+
+        if (!float.TryParse(t3_Input.text, out t3) || t3 <= 0 || t3 <= t1 || t3 >= t2)
+        {
+            t3_Input.text = "Ошибка ввода t3!";
+            return;
+        }
+
+        // Перемещаем самолет
+        isMoving = true;
+        // Both clocks restart and the plane returns to its saved start so repeated runs do not
+        // accumulate displacement.
+        elapsedTime = 0f;
+        movingTime = 0f;
+        airplane.position = startPosition;
+    }
+
+    // Остановка движения
+    public void StopMovement()
+    {
+        isMoving = false;
+    }
+}

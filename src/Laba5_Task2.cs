@@ -1,0 +1,145 @@
+using UnityEngine;
+using TMPro;
+
+/// <summary>
+/// Like Laba5_Task1, but the value named acceleration is used as the launch speed, and average and
+/// final speeds are also shown.
+/// </summary>
+public class Laba5_Task2 : MonoBehaviour
+{
+    // Вводимые данные
+    [SerializeField] private TMP_InputField startHeight;
+    [SerializeField] private TMP_InputField startAngle;
+    [SerializeField] private TMP_InputField startAcceleration;
+
+    // Выводимые данные
+    [SerializeField] private TextMeshProUGUI rangeText;
+    [SerializeField] private TextMeshProUGUI timeText;
+    [SerializeField] private TextMeshProUGUI avgSpeedText;
+    [SerializeField] private TextMeshProUGUI finalSpeedText;
+
+    [SerializeField] private Transform plane;
+
+    private float height, acceleration, angle;   // переменные задачи
+    private Vector3 startPosition;
+    private bool isMoving = false;
+    private float elapsedTime = 0f;
+
+    void Start()
+    {
+        startPosition = plane.position;
+    }
+
+    void Update()
+    {
+        if (isMoving)
+        {
+            elapsedTime += Time.deltaTime;
+
+            float rad = angle * Mathf.Deg2Rad;
+            // Acceleration is treated as a launch speed here; no acceleration is applied while
+            // flying.
+            float vx = acceleration * Mathf.Cos(rad);  // горизонтальная скорость тела
+            float vy = acceleration * Mathf.Sin(rad);  // вертикальная скорость тела
+
+            // координаты
+            float x = startPosition.x + vx * elapsedTime;
+            float y = startPosition.y + height + vy * elapsedTime - 0.5f * Physics.gravity.magnitude * elapsedTime * elapsedTime;
+
+            // Flight ends at startPosition.y; the body is drawn height above that.
+            if (y <= startPosition.y)
+            {
+                y = startPosition.y;
+                isMoving = false;
+            }
+
+            // Travel goes along world z with x fixed at 0.
+            plane.position = new Vector3(0, y, x);
+        }
+    }
+
+    public void StartMovement()
+    {
+
+        // обработка ввода высоты
+        if (!float.TryParse(startHeight.text, out height) || height < 0)
+        {
+
+            startHeight.text = "Ошибка ввода высоты!";
+            return;
+        }
+
+        // обработка ввода ускорения
+        if (!float.TryParse(startAcceleration.text, out acceleration) || acceleration <= 0)
+        {
+
+            // Must be positive, otherwise there is no launch speed.
+            startAcceleration.text = "Ошибка ввода ускорения!";
+            return;
+        }
+
+        // обработка ввода угла
+        if (!float.TryParse(startAngle.text, out angle))
+        {
+
+            startAngle.text = "Ошибка ввода угла!";
+            return;
+        }
+
+        // запуск
+        isMoving = true;
+
+        // сбрасываем прошедшее время
+        elapsedTime = 0f;
+
+        // тело возвращается на исходную позицию
+        plane.position = startPosition;
+
+        // перевод в радианы
+        float rad = angle * Mathf.Deg2Rad;
+
+        // горизонтальная скорость тела
+        float vx = acceleration * Mathf.Cos(rad);
+
+        // вертикальная скорость тела
+        float vy = acceleration * Mathf.Sin(rad);
+
+        // Начальная вертикальная скорость
+        float VyZero = vy;
+
+        // время полета 
+        float time = (VyZero + Mathf.Sqrt(VyZero * VyZero + 2 * Physics.gravity.magnitude * height)) / Physics.gravity.magnitude;
+
+        // модуль горизонтальной скорости
+        float absVx = Mathf.Abs(vx);
+
+        // дальность полета
+        float range = absVx * time;
+
+        // вертикальное перемещение тела к моменту приземления
+        float finalForwardVy = vy * time - 0.5f * Physics.gravity.magnitude * time * time;
+
+        // средняя скорость тела
+        float avgSpeed = Mathf.Sqrt(finalForwardVy * finalForwardVy + range * range) / time;
+
+        // вертикальная скорость тела в конце движения
+        float finalSpeedVx = vy - Physics.gravity.magnitude * time;
+
+        // модуль скорости тела в конце движения
+        float finalSpeed = Mathf.Sqrt(absVx * absVx + finalSpeedVx * finalSpeedVx);
+
+        // Average speed is straight-line displacement over time. Example: range 10, height 5, time
+        // 2 gives sqrt(125)/2 ≈ 5.59.
+        timeText.text = $"{time:F2} сек";
+        rangeText.text = $"{range:F2} м";
+        avgSpeedText.text = $"{avgSpeed:F2} м/с";
+        finalSpeedText.text = $"{finalSpeed:F2} м/с";
+    }
+
+    public void StopMovement()
+    {
+
+        isMoving = false;
+    }
+
+}
