@@ -35,14 +35,17 @@ namespace Example
             Host.Clear();
             GameObject holder = NewObject(script, null);
             Script = (MonoBehaviour)holder.AddComponent(FindType(script));
+            named[script] = holder;
             foreach (string token in tokens.Where(t => t.StartsWith("+"))) holder.AddComponent(FindType(token.Substring(1)));
             foreach (string token in tokens.Where(IsObjectToken)) Declare(token);
             Fill(Script, null);
             foreach (var component in made.ToList()) Fill(component, component.transform);
+            int first = tokens.TakeWhile(t => t.StartsWith("+") || IsObjectToken(t) || IsSetting(t)).Count();
+            Do(tokens.Take(first).ToArray());
             foreach (var root in roots.Where(r => r != holder)) root.SetActive(true);
             holder.SetActive(true);
             Host.RunStarts();
-            Do(tokens);
+            Do(tokens.Skip(first).ToArray());
         }
 
         public MonoBehaviour Script { get; }
@@ -126,12 +129,11 @@ namespace Example
             return g;
         }
 
-        // name:Type,Type#Tag@x,y,z~rx,ry,rz: the object for field name, or a free object.
+        // name:Type,Type#Tag@x,y,z~rx,ry,rz: the object for field name, the script's own, or a free one.
         private void Declare(string token)
         {
             Match match = ObjectToken.Match(token);
-            GameObject g = NewObject(match.Groups[1].Value, null);
-            named[g.name] = g;
+            if (!named.TryGetValue(match.Groups[1].Value, out GameObject g)) named[match.Groups[1].Value] = g = NewObject(match.Groups[1].Value, null);
             foreach (string type in match.Groups[2].Value.Split(',', StringSplitOptions.RemoveEmptyEntries))
             {
                 made.Add(g.AddComponent(FindType(type)));
@@ -192,15 +194,21 @@ namespace Example
             named.TryGetValue(name, out GameObject g) ? g
             : Host.Objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException($"Нет поля или объекта {name}");
 
-        private void Step(string token)
+        // Settings that come before the first click, call or run are made before the scene starts.
+        private static bool IsSetting(string token)
         {
             int equals = token.IndexOf('='), paren = token.IndexOf('(');
+            return equals > 0 && (paren < 0 || equals < paren) && !token.StartsWith("run=");
+        }
+
+        private void Step(string token)
+        {
             if (token.StartsWith("+") || IsObjectToken(token)) return;
             if (token.StartsWith("run=")) Host.Play(Number(token.Substring(4)));
             else if (token.StartsWith("mouseX=")) Host.MoveMouse(Number(token.Substring(7)));
             else if (token == "press") Host.Press();
             else if (token == "release") Host.Release();
-            else if (equals > 0 && (paren < 0 || equals < paren)) Set(token.Substring(0, equals), token.Substring(equals + 1));
+            else if (IsSetting(token)) Set(token.Substring(0, token.IndexOf('=')), token.Substring(token.IndexOf('=') + 1));
             else Call(token);
         }
 
@@ -244,10 +252,10 @@ namespace Example
             return Get(owner, FindMember(owner.GetType(), name));
         }
 
-        // The target itself, or for an object the first of its components that has the member.
+        // The target itself, or the first component of its object that has the member.
         private static object Owner(object target, string name) =>
             FindMember(target.GetType(), name) != null ? target
-            : (target as GameObject)?.GetComponents<Component>().FirstOrDefault(c => FindMember(c.GetType(), name) != null);
+            : (target as GameObject ?? (target as Component)?.gameObject)?.GetComponents<Component>().FirstOrDefault(c => FindMember(c.GetType(), name) != null);
 
         private static MemberInfo FindMember(Type type, string name)
         {
@@ -262,7 +270,8 @@ namespace Example
         private static object Get(object owner, MemberInfo member) =>
             member is FieldInfo field ? field.GetValue(owner) : ((PropertyInfo)member).GetValue(owner);
 
-        // Name clicks a Button, else calls a method; on an object, each component's method of that name.
+        // Name clicks a Button or prints a value, else calls a method; on an object, each component's
+        // method of that name.
         private void Call(string token)
         {
             int paren = token.IndexOf('(');
@@ -273,9 +282,15 @@ namespace Example
             object target = dot < 0 ? Script : Resolve(path.Substring(0, dot));
             string name = path.Substring(dot + 1);
             object owner = Owner(target, name);
-            if (paren < 0 && owner != null && Get(owner, FindMember(owner.GetType(), name)) is Button button)
+            object value = paren < 0 && owner != null ? Get(owner, FindMember(owner.GetType(), name)) : null;
+            if (value is Button button)
             {
                 button.onClick.Invoke();
+                return;
+            }
+            if (value != null)
+            {
+                output.WriteLine($"{path} = {Show(value)}");
                 return;
             }
             bool called = false;

@@ -34,8 +34,8 @@ public class Laba8_MultiLayerRefractedRay : MonoBehaviour
         {
             var layer = layers[i];
 
-            // Нормаль к поверхности (в облике X — направление оси X)
-            Vector3 normal = Vector3.right;
+            // Нормаль к поверхности входа (против оси X, навстречу лучу)
+            Vector3 normal = -Vector3.right;
 
             // Угол входа в слой
             Vector3 refracted;

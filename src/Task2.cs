@@ -2,7 +2,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Circles the airplane and shows the angle ωt and path 2πRt for the entered time.
+/// Circles the airplane and shows the angle ωt and path R·ωt = 2πRft for the entered time.
 /// </summary>
 public class Task2 : MonoBehaviour
 {
@@ -35,7 +35,7 @@ public class Task2 : MonoBehaviour
             float angle = angularVelocity * elapsedTime;
 
             // Вычисляем путь пройденный по окружности
-            float distanceTraveled = 2 * Mathf.PI * radius * time;
+            float distanceTraveled = 2 * Mathf.PI * radius * frequency * time;
 
             // Обновление информации о углу и пути
             angleText.text = $"{(angularVelocity * time):F2} рад";

@@ -101,7 +101,7 @@ namespace UnityEngine
         private static float Degrees(float radians)
         {
             float degrees = radians * Mathf.Rad2Deg % 360f;
-            return degrees < 0f ? degrees + 360f : degrees;
+            return (degrees < 0f ? degrees + 360f : degrees) % 360f + 0f;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
