@@ -123,11 +123,11 @@ namespace UnityEngine
             }
         }
 
-        private static List<Behaviour> Live(bool started) => objects.ToList()
+        private static List<Behaviour> Live(bool onlyStarted) => objects.ToList()
             .Where(g => !g.destroyed && g.activeInHierarchy)
             .SelectMany(g => g.components.ToList())
             .OfType<Behaviour>()
-            .Where(b => b.enabled && !b.destroyed && (b.started || !started))
+            .Where(b => b.enabled && !b.destroyed && (b.started || !onlyStarted))
             .ToList();
 
         private static void ResumeRoutines()
@@ -149,7 +149,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogError(e);
+                Debug.LogError($"{owner.GetType().Name} coroutine: {e.GetType().Name}: {e.Message}");
                 return;
             }
             float wait = routine.Current is WaitForSeconds w ? w.seconds : 0f;
