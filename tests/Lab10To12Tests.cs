@@ -69,12 +69,14 @@ public class Lab10To12Tests
         scene.Do("task1Button", "task2Button");
         Assert.True(!scene["topCamera"].activeSelf && scene["sideCamera"].activeSelf);
 
-        scene.Do("TakeTaskTwo");
-        Assert.Equal(new[] { false, true, false }, new Behaviour[] { switcher.task1, switcher.task2, switcher.task3 }.Select(t => t.enabled));
-        scene.Do("TakeTaskThree");
-        Assert.Equal(new[] { false, false, true }, new Behaviour[] { switcher.task1, switcher.task2, switcher.task3 }.Select(t => t.enabled));
-        scene.Do("TakeTaskOne");
-        Assert.Equal(new[] { true, false, false }, new Behaviour[] { switcher.task1, switcher.task2, switcher.task3 }.Select(t => t.enabled));
+        bool[] Enabled(string take)
+        {
+            scene.Do(take);
+            return new Behaviour[] { switcher.task1, switcher.task2, switcher.task3 }.Select(t => t.enabled).ToArray();
+        }
+        Assert.Equal(new[] { false, true, false }, Enabled("TakeTaskTwo"));
+        Assert.Equal(new[] { false, false, true }, Enabled("TakeTaskThree"));
+        Assert.Equal(new[] { true, false, false }, Enabled("TakeTaskOne"));
     }
 
     private static Transform[] Children(Scene scene, string name) => scene[name].transform.Cast<Transform>().ToArray();
