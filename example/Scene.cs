@@ -24,14 +24,17 @@ namespace Example
         private readonly List<GameObject> roots = new List<GameObject>();
         private readonly List<Component> made = new List<Component>();
         private readonly TextWriter output;
+        private readonly bool stopAtError;
 
-        public Scene(string script, params string[] tokens) : this(Console.Out, script, tokens)
+        public Scene(string script, params string[] tokens) : this(Console.Out, false, script, tokens)
         {
         }
 
-        public Scene(TextWriter output, string script, params string[] tokens)
+        // With stopAtError a step that fails throws instead of being reported and skipped.
+        public Scene(TextWriter output, bool stopAtError, string script, params string[] tokens)
         {
             this.output = output;
+            this.stopAtError = stopAtError;
             Host.Clear();
             GameObject holder = NewObject(script, null);
             Script = (MonoBehaviour)holder.AddComponent(FindType(script));
@@ -60,7 +63,7 @@ namespace Example
                 {
                     Step(token);
                 }
-                catch (Exception e)
+                catch (Exception e) when (!stopAtError)
                 {
                     output.WriteLine($"{token}: {(e is TargetInvocationException t ? t.InnerException : e).Message}");
                 }

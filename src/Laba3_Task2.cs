@@ -80,8 +80,7 @@ public class Laba3_Task2 : MonoBehaviour
                     // Расчет пройденного пути за все время
                     int steps = 1000;
                     float stepSize = t1_adjusted / steps;
-                    float pathX = 0f;
-                    float pathY = 0f;
+                    float totalPath = 0f;
 
                     for (int i = 0; i < steps; i++)
                     {
@@ -89,8 +88,7 @@ public class Laba3_Task2 : MonoBehaviour
                         float speedX = A * time + (B * Mathf.Pow(time, 2)) / 2;
                         float speedY = C * time + (D * Mathf.Pow(time, 2)) / 2;
 
-                        pathX += Mathf.Abs(speedX) * stepSize;
-                        pathY += Mathf.Abs(speedY) * stepSize;
+                        totalPath += Mathf.Sqrt(speedX * speedX + speedY * speedY) * stepSize;
                     }
 
                     // Подсчет для t3
@@ -98,9 +96,6 @@ public class Laba3_Task2 : MonoBehaviour
                     float speedYAtT3 = C * t3_adjusted + (D * Mathf.Pow(t3_adjusted, 2)) / 2;
                     float boostX = A + B * t3_adjusted;
                     float boostY = C + D * t3_adjusted;
-                    // Adds the per-axis distances, which is the Manhattan sum, not the length of
-                    // the curved path; e.g. 3 along z and 4 along y give 7, not 5.
-                    float totalPath = pathX + pathY;
 
                     // Вывод результатов на UI
                     PathText.text = $"{totalPath:F2}";

@@ -86,9 +86,9 @@ public class Laba9_LaserShooter : MonoBehaviour
                 }
                 else if (hit.collider.CompareTag("LaserTarget"))
                 {
-                    // No break and no position change here, so the loop raycasts from the same
-                    // point again until the reflection limit.
+                    // The beam ends at the target.
                     targetHit = true;
+                    break;
                 }
                 else
                 {

@@ -87,7 +87,6 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionY = 1,
         FreezePositionZ = 2
     }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Example;
@@ -10,7 +11,24 @@ using Xunit;
 
 internal static class Helpers
 {
-    public static Scene Play(string script, params string[] tokens) => new Scene(TextWriter.Null, script, tokens);
+    public static Scene Play(string script, params string[] tokens) => new Scene(TextWriter.Null, true, script, tokens);
+
+    // What Debug writes to standard error while the action runs.
+    public static string Log(Action action)
+    {
+        TextWriter previous = Console.Error;
+        var log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(previous);
+        }
+        return log.ToString();
+    }
 
     public static string Text(this Scene scene, string name) =>
         scene[name].GetComponent<TMP_Text>()?.text ?? scene[name].GetComponent<TMP_InputField>().text;

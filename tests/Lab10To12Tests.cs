@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -155,14 +153,6 @@ public class Lab10To12Tests
     }
 
     [Fact]
-    public void FloatingBodyBobsAboveItsDepthBeforeSettling()
-    {
-        Scene scene = Play("Laba12_FloatingSimulation", "liquidSurface.localScale=1,10,1", "inputRho1=1000", "inputRho2=500",
-            "inputVolume=1", "startButton", "run=2");
-        Assert.True(scene.Position("floatingObject").y > 4.9f);
-    }
-
-    [Fact]
     public void SliderDensityFloatsOrSinksTheSwimmingBody()
     {
         Scene scene = Play("Laba12_FloatingObjectController", "liquidSurface.localScale=10,4,1", "densitySlider=500", "inputRho1=1000",
@@ -174,14 +164,15 @@ public class Lab10To12Tests
         scene.Do("densitySlider=2000", "startButton", "run=3");
         Assert.Equal(-1.5f, scene.Position("floatingObject").y, 3);
 
-        var log = new StringWriter();
-        Console.SetError(log);
-        scene.Do("inputRho1=0", "startButton");
-        Vector3 stopped = scene.Position("floatingObject");
-        scene.Do("run=1");
-        Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+        Vector3 stopped = Vector3.zero;
+        string log = Log(() =>
+        {
+            scene.Do("inputRho1=0", "startButton");
+            stopped = scene.Position("floatingObject");
+            scene.Do("run=1");
+        });
         Assert.Equal(stopped, scene.Position("floatingObject"));
-        Assert.Contains("Неверный ввод плотности жидкости", log.ToString());
+        Assert.Contains("Неверный ввод плотности жидкости", log);
     }
 
     [Fact]

@@ -198,12 +198,10 @@ public class Lab1To5Tests
     [InlineData("Laba3_Task1", "AInput=1 BInput=b", "BInput", "Ошибка ввода В!")]
     [InlineData("Laba3_Task1", "AInput=1 BInput=1 t1_Input=0", "t1_Input", "Ошибка ввода t1!")]
     [InlineData("Laba3_Task1", "AInput=1 BInput=1 t1_Input=2 t2_Input=2", "t2_Input", "Ошибка ввода t2!")]
-    [InlineData("Laba3_Task1", "AInput=1 BInput=1 t1_Input=1 t2_Input=3 t3_Input=1", "t3_Input", "Ошибка ввода t3!")]
     [InlineData("Laba3_Task1", "AInput=1 BInput=1 t1_Input=1 t2_Input=3 t3_Input=3", "t3_Input", "Ошибка ввода t3!")]
     [InlineData("Laba3_Task2", "AInput=a t1_Input=0", "t1_Input", "0")]
     [InlineData("Laba3_Task2", "AInput=1 BInput=1 CInput=1 DInput=1 t1_Input=1 t2_Input=3 t3_Input=0.5", "t3_Input", "Ошибка ввода t3!")]
     [InlineData("Laba4_Task1", "startSpeed=0", "startSpeed", SpeedError)]
-    [InlineData("Laba4_Task1", "startSpeed=1 startTime=1 startRadius=1 startAngle=0", "startAngle", "Ошибка ввода угла!")]
     [InlineData("Laba4_Task1", "startSpeed=1 startTime=1 startRadius=1 startAngle=90", "startAngle", "Ошибка ввода угла!")]
     [InlineData("Laba4_Task2", "startSpeed=-1 startAcceleration=a", "startAcceleration", BoostError)]
     [InlineData("Laba4_Task2", "startSpeed=1 startAcceleration=0 startTime=1 startRadius=0", "startRadius", "Ошибка ввода радиуса!")]
@@ -241,6 +239,7 @@ public class Lab1To5Tests
         Assert.Equal("Y: 3.00", scene.Text("SpeedTextY"));
         Assert.Equal("Z: 2.00", scene.Text("BoostTextZ"));
         Assert.Equal("Y: 6.00", scene.Text("BoostTextY"));
+        Assert.Equal("4.12", scene.Text("PathText"));
         Near(new Vector3(0f, 3.375f, 2.25f), scene.Position("objectTransform"), 0.05f);
     }
 

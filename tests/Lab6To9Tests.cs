@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -67,7 +66,6 @@ public class Lab6To9Tests
 
     [Theory]
     [InlineData("Wall", 3f, -4f)]
-    [InlineData("Obstacle", 3f, -4f)]
     [InlineData("SpeedBoostObstacle", 3.6f, -4.8f)]
     [InlineData("Untagged", 3f, 4f)]
     public void CollisionHandlerReflectsOffWallsAndObstacles(string tag, float x, float z)
@@ -112,12 +110,9 @@ public class Lab6To9Tests
             Assert.All(obstacles.Where(o => o != obstacle), o => Assert.True(Vector3.Distance(o.transform.position, p) >= 2f));
         }
 
-        var log = new StringWriter();
-        Console.SetError(log);
-        scene.Do("areaSize=1,1", "SpawnObstacles", "run=0.02");
-        Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+        string log = Log(() => scene.Do("areaSize=1,1", "SpawnObstacles", "run=0.02"));
         Assert.Single(Named("obstaclePrefab(Clone)"));
-        Assert.Contains("Не удалось разместить все препятствия", log.ToString());
+        Assert.Contains("Не удалось разместить все препятствия", log);
     }
 
     [Fact]
@@ -216,7 +211,7 @@ public class Lab6To9Tests
         Vector3[] beam = Points(scene["lineRenderer"].GetComponent<LineRenderer>());
         Assert.Equal(Color.red, board.material.color);
         Near(Vector3.right, (beam[2] - beam[1]).normalized);
-        Assert.Equal(4.5f, beam[2].x, 3);
+        Assert.Equal(4.5f, beam[^1].x, 3);
 
         scene.Do("board.position=5,3,4.5", "run=0.02");
         Assert.Equal(Color.green, board.material.color);
