@@ -164,13 +164,9 @@ public class Lab10To12Tests
         scene.Do("densitySlider=2000", "startButton", "run=3");
         Assert.Equal(-1.5f, scene.Position("floatingObject").y, 3);
 
-        Vector3 stopped = Vector3.zero;
-        string log = Log(() =>
-        {
-            scene.Do("inputRho1=0", "startButton");
-            stopped = scene.Position("floatingObject");
-            scene.Do("run=1");
-        });
+        string log = Log(() => scene.Do("inputRho1=0", "startButton"));
+        Vector3 stopped = scene.Position("floatingObject");
+        scene.Do("run=1");
         Assert.Equal(stopped, scene.Position("floatingObject"));
         Assert.Contains("Неверный ввод плотности жидкости", log);
     }
