@@ -34,9 +34,9 @@ public class Laba10_HorizontalFrictionTest : MonoBehaviour
     }
    public void UpdateParameters()
     {
-        // A field that fails to parse sets its value to 0, so an empty mass field gives the body
-        // zero mass.
-        float.TryParse(massInputField.text, out mass); 
+        // A force or friction field that fails to parse sets its value to 0; a mass field that
+        // fails keeps the previous mass.
+        mass = float.TryParse(massInputField.text, out float newMass) ? newMass : mass; 
         float.TryParse(forceInputField.text, out appliedForce); 
         float.TryParse(frictionInputField.text, out mu);
 

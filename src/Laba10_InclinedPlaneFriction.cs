@@ -33,7 +33,7 @@ public class Laba10_InclinedPlaneFriction : MonoBehaviour
 
     public void UpdateParameters()
     {
-        float.TryParse(massInputField.text, out mass);
+        mass = float.TryParse(massInputField.text, out float newMass) ? newMass : mass;
         float.TryParse(forceInputField.text, out appliedForce);
         float.TryParse(frictionInputField.text, out mu);
         float.TryParse(angleInputField.text, out angle);

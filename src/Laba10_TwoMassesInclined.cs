@@ -43,8 +43,8 @@ public class Laba10_TwoMassesInclined : MonoBehaviour
     void Start()
     {
 
-        // Keeps cube1 from moving in world Y.
-        cube1.constraints |= RigidbodyConstraints.FreezePositionY;
+        // Keeps cube1 in the slope's XY plane; it still climbs in Y.
+        cube1.constraints |= RigidbodyConstraints.FreezePositionZ;
 
 
 
@@ -85,8 +85,8 @@ public class Laba10_TwoMassesInclined : MonoBehaviour
     public void StartSimulation()
     {
         // Parse параметры
-        float.TryParse(mass1Field.text, out mass1);
-        float.TryParse(mass2Field.text, out mass2);
+        mass1 = float.TryParse(mass1Field.text, out float newMass1) ? newMass1 : mass1;
+        mass2 = float.TryParse(mass2Field.text, out float newMass2) ? newMass2 : mass2;
         float.TryParse(addedMassField.text, out addedMass);
         float.TryParse(frictionField.text, out frictionCoeff);
         float.TryParse(angleField.text, out angle);
@@ -165,20 +165,19 @@ public class Laba10_TwoMassesInclined : MonoBehaviour
     void Update()
     {
         CheckCube1Position();
-        // Shows only the world X component of velocity, not the speed along the slope.
-        speedText.text = $"{(cube1.linearVelocity.x):F2}";
+        speedText.text = $"{Vector3.Dot(cube1.linearVelocity, inclineDir):F2}";
         Debug.Log("Velocity: " + cube1.linearVelocity.x.ToString());
     }
     void CheckCube1Position()
     {
         if (plane == null || cube1 == null) return;
 
-        Vector3 normal = plane.transform.up.normalized;
+        Vector3 slopeDir = plane.transform.up.normalized;
         Vector3 point = plane.transform.position;
 
-        float signedDist = Vector3.Dot(cube1.transform.position - point, normal);
+        float signedDist = Vector3.Dot(cube1.transform.position - point, slopeDir);
 
-        // Толщина платформы / 2 + запас
+        // Половина длины платформы вдоль склона + запас
         float threshold = plane.transform.localScale.y * 0.5f + 0.2f;
 
         if (Mathf.Abs(signedDist) > threshold)

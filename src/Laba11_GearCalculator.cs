@@ -45,6 +45,7 @@ public class Laba11_GearCalculator : MonoBehaviour
 
     void Start()
     {
+        connectedOmega = -omega * z / z2;
         GenerateTeeth(transform, z);
 
         if (connectedGearObject != null)
@@ -62,24 +63,24 @@ public class Laba11_GearCalculator : MonoBehaviour
 
     public void CalculateFromUI()
     {
-        // TryParse writes straight into the fields and stops at the first failure. Earlier fields
-        // keep their new values, the failing one becomes 0, and Update uses omega at once.
-        if (!float.TryParse(inputOmega.text, out omega) ||
-            !int.TryParse(inputZ1.text, out z) ||
-            !int.TryParse(inputZ2.text, out z2) ||
-            !float.TryParse(inputModule1.text, out module1) ||
-            !float.TryParse(inputModule2.text, out module2))
+        // The fields change only when the whole input is valid, so the gears keep turning together.
+        if (!float.TryParse(inputOmega.text, out float newOmega) ||
+            !int.TryParse(inputZ1.text, out int newZ) ||
+            !int.TryParse(inputZ2.text, out int newZ2) ||
+            !float.TryParse(inputModule1.text, out float newModule1) ||
+            !float.TryParse(inputModule2.text, out float newModule2))
         {
             outputText.text = "❌ Ошибка: неверный ввод.";
             return;
         }
         // Meshing gears need the same module. The comparison is exact, so 2 and 2.0 match but 2
         // and 2.001 do not.
-        if (module1 != module2)
+        if (newModule1 != newModule2)
         {
             outputText.text = "❌ Ошибка: модули колес не совпадают. Зацепление невозможно.";
             return;
         }
+        (omega, z, z2, module1, module2) = (newOmega, newZ, newZ2, newModule1, newModule2);
         module = module1;
         if (connectedGearObject == null)
         {

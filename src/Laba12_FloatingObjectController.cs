@@ -145,9 +145,9 @@ public class Laba12_FloatingObjectController : MonoBehaviour
         
         float t = Mathf.Clamp01(rho2 / rho1);
 
-        // Floating rest height: the centre sits t·half-height below the surface. ρ2/ρ1 = 0.5 puts
-        // it a quarter of the height down.
-        float targetY = waterSurfaceY - t * floatingObject.localScale.y / 2f;
+        // Floating rest height: the share t of the height is under the surface, so the centre sits
+        // (t − ½)·height below it. ρ2/ρ1 = 0.5 puts it at the surface.
+        float targetY = waterSurfaceY - (t - 0.5f) * floatingObject.localScale.y;
 
         if (netForce > 0f && floatingObject.position.y > targetY)
         {

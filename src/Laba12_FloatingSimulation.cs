@@ -75,9 +75,9 @@ public class Laba12_FloatingSimulation : MonoBehaviour
             // Вычисляем ту точку до которой объект должен утонуть для остановки 
             float immersionRatio = rho2 / rho1;
             // The submerged fraction is rho2/rho1, e.g. rho2 = 500 and rho1 = 1000 give 0.5, and
-            // the target centre sits objectHeight*0.5/2 below the surface.
+            // the target centre sits objectHeight*(0.5 - 0.5) below the surface, i.e. at it.
             float objectHeight = floatingObject.localScale.y;
-            equilibriumY = surfaceY - (objectHeight * immersionRatio / 2f);
+            equilibriumY = surfaceY - objectHeight * (immersionRatio - 0.5f);
         }
         else
         {

@@ -63,7 +63,7 @@ public class Laba12_HydraulicPress : MonoBehaviour
         // Пробуем считать данные из полей ввода
         if (!float.TryParse(inputMass.text, out objectMass) ||
             !float.TryParse(inputForce.text, out appliedForce) ||
-            !float.TryParse(inputS1.text, out smallPistonArea) ||
+            !float.TryParse(inputS1.text, out smallPistonArea) || smallPistonArea <= 0f ||
             !float.TryParse(inputS2.text, out largePistonArea))
         {
             resultText.text = "Ошибка: проверьте введённые данные.";

@@ -59,8 +59,8 @@ public class Laba9_LaserShooter : MonoBehaviour
                 else if (hit.collider.CompareTag("Lens"))
                 {
                     Lens lens = hit.collider.GetComponent<Lens>();
-                    // While already inside a lens, a further lens hit adds its point but leaves
-                    // the direction unchanged.
+                    // While already inside a lens, a further lens hit adds its point, leaves the
+                    // direction unchanged and steps past the hit.
                     if (lens != null && !isInLens)
                     {
                         if (lensPasses < maxLensPasses)
@@ -82,6 +82,10 @@ public class Laba9_LaserShooter : MonoBehaviour
                             Debug.LogWarning("Превышено количество проходов через линзу.");
                             break;
                         }
+                    }
+                    else
+                    {
+                        currentPosition = hit.point + direction * 0.1f;
                     }
                 }
                 else if (hit.collider.CompareTag("LaserTarget"))

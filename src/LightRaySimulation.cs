@@ -75,9 +75,10 @@ public class LightRaySimulation : MonoBehaviour
         // Пример преломления на линзе
         float n1 = 1f;  // показатель преломления воздуха
         float n2 = element.refractiveIndex;  // показатель преломления линзы
-        // Every lens is treated as a flat surface with normal +x, so its shape and focal length do
-        // not affect the result.
-        float cosTheta = -Vector3.Dot(Vector3.right, incidentDirection);  // косинус угла падения
+        // Every lens is treated as a flat surface with its normal along x, facing the ray, so its
+        // shape and focal length do not affect the result.
+        Vector3 normal = incidentDirection.x > 0f ? Vector3.left : Vector3.right;
+        float cosTheta = -Vector3.Dot(normal, incidentDirection);  // косинус угла падения
         float sinThetaSquared = (n1 / n2) * (n1 / n2) * (1 - cosTheta * cosTheta);
 
         if (sinThetaSquared > 1f)
@@ -87,7 +88,7 @@ public class LightRaySimulation : MonoBehaviour
         }
 
         float cosThetaPrime = Mathf.Sqrt(1 - sinThetaSquared);
-        Vector3 newDirection = (n1 / n2) * incidentDirection + ((n1 / n2) * cosTheta - cosThetaPrime) * Vector3.right;
+        Vector3 newDirection = (n1 / n2) * incidentDirection + ((n1 / n2) * cosTheta - cosThetaPrime) * normal;
 
         // Дополнительная логика для различных типов линз
         switch (element.lensType)

@@ -87,7 +87,6 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        FreezePositionY = 1,
         FreezePositionZ = 2
     }
 

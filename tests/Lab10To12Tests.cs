@@ -21,6 +21,9 @@ public class Lab10To12Tests
 
         scene.Do("forceInputField=20", "applyButton", "startButton");
         Assert.Equal(Vector3.zero, body.linearVelocity);
+
+        scene.Do("massInputField=", "forceInputField=200", "applyButton", "startButton");
+        Assert.Equal(new Vector3(0f, 0f, 40f), body.linearVelocity);
     }
 
     [Fact]
@@ -52,7 +55,8 @@ public class Lab10To12Tests
         Assert.Equal(shown, scene.Text("debugText"));
         Near(scene["plane"].transform.up * acceleration, cube1, 0.02f);
         Near(Vector3.down * acceleration, scene.Body("cube2").linearVelocity, 0.02f);
-        Assert.Equal($"{cube1.x:F2}", scene.Text("speedText"));
+        Assert.Equal($"{acceleration:F2}", scene.Text("speedText"));
+        Assert.Equal(RigidbodyConstraints.FreezePositionZ, scene.Body("cube1").constraints);
     }
 
     [Fact]
@@ -140,7 +144,7 @@ public class Lab10To12Tests
     }
 
     [Theory]
-    [InlineData("500", "Всплывает!", 4.75f)]
+    [InlineData("500", "Всплывает!", 5f)]
     [InlineData("2000", "Тонет!", -5f)]
     [InlineData("1000", "Объект в равновесии.", 1f)]
     [InlineData("x", "Ошибка: проверьте ввод.", 0f)]
@@ -158,7 +162,7 @@ public class Lab10To12Tests
         Scene scene = Play("Laba12_FloatingObjectController", "liquidSurface.localScale=10,4,1", "densitySlider=500", "inputRho1=1000",
             "inputVolume=1", "startButton", "run=3");
         Assert.Equal("ρ2: 500 кг/м³", scene.Text("densityValueText"));
-        Assert.Equal(1.75f, scene.Position("floatingObject").y, 3);
+        Assert.Equal(2f, scene.Position("floatingObject").y, 3);
         Assert.Equal(4f, scene.Position("floatingObject").x, 0.1f);
 
         scene.Do("densitySlider=2000", "startButton", "run=3");

@@ -67,13 +67,15 @@ public class Lab6To9Tests
     [Theory]
     [InlineData("Wall", 3f, -4f)]
     [InlineData("SpeedBoostObstacle", 3.6f, -4.8f)]
-    [InlineData("Untagged", 3f, 4f)]
+    [InlineData("Untagged", 3f, 0f)]
     public void CollisionHandlerReflectsOffWallsAndObstacles(string tag, float x, float z)
     {
-        Scene scene = Play("Laba7_CollisionHandler", "rb.linearVelocity=3,0,4", "wall#" + tag, "OnCollisionEnter(wall;0,0,-1)");
+        // The engine has already taken the normal part away when the callback runs.
+        Scene scene = Play("Laba7_CollisionHandler", "rb.linearVelocity=3,0,4", "wall#" + tag, "run=0.02", "rb.linearVelocity=3,0,0",
+            "OnCollisionEnter(wall;0,0,-1)");
         Near(new Vector3(x, 0f, z), scene.Body("rb").linearVelocity);
 
-        scene.Do("rb.linearVelocity=3,0,4", "bounceFactor=0.5", "OnCollisionEnter(wall;0,0,-1)");
+        scene.Do("rb.linearVelocity=3,0,4", "bounceFactor=0.5", "run=0.02", "rb.linearVelocity=3,0,0", "OnCollisionEnter(wall;0,0,-1)");
         Near(new Vector3(x, 0f, z) * (tag == "Untagged" ? 1f : 0.5f), scene.Body("rb").linearVelocity);
     }
 
