@@ -69,9 +69,9 @@ public class Laba3_Task1 : MonoBehaviour
 
                 if (t3_elapsedTime > 0 && t1_elapsedTime > 0)
                 {
-                    // Рассчитываем путь на участке движения методом интегрирования
+                    // Рассчитываем путь от t1 до t3 методом интегрирования
                     int steps = 10000;
-                    float stepSize = t1_elapsedTime / steps;
+                    float stepSize = t3_elapsedTime / steps;
                     float PathAiringTime = 0f;
 
                     for (int i = 0; i < steps; i++)
@@ -98,19 +98,19 @@ public class Laba3_Task1 : MonoBehaviour
     public void StartMovement()
     {
         // Проверяем корректность ввода
-        if (!float.TryParse(AInput.text, out A))
+        if (!float.TryParse(AInput.text, out float newA))
         {
             AInput.text = "Ошибка ввода A!";
             return;
         }
 
-        if (!float.TryParse(BInput.text, out B))
+        if (!float.TryParse(BInput.text, out float newB))
         {
             BInput.text = "Ошибка ввода В!";
             return;
         }
 
-        if (!float.TryParse(t1_Input.text, out t1) || t1 <= 0)
+        if (!float.TryParse(t1_Input.text, out float newT1) || newT1 <= 0)
         {
             t1_Input.text = "Ошибка ввода t1!";
             return;
@@ -118,17 +118,23 @@ public class Laba3_Task1 : MonoBehaviour
 
         // Requires t1 < t2, and the next check requires t1 < t3 < t2, so the t3 results are always
         // produced during the run.
-        if (!float.TryParse(t2_Input.text, out t2) || t2 <= 0 || t2 <= t1)
+        if (!float.TryParse(t2_Input.text, out float newT2) || newT2 <= 0 || newT2 <= newT1)
         {
             t2_Input.text = "Ошибка ввода t2!";
             return;
         }
 
-        if (!float.TryParse(t3_Input.text, out t3) || t3 <= 0 || t3 <= t1 || t3 >= t2)
+        if (!float.TryParse(t3_Input.text, out float newT3) || newT3 <= 0 || newT3 <= newT1 || newT3 >= newT2)
         {
             t3_Input.text = "Ошибка ввода t3!";
             return;
         }
+
+        A = newA;
+        B = newB;
+        t1 = newT1;
+        t2 = newT2;
+        t3 = newT3;
 
         // Перемещаем самолет
         isMoving = true;

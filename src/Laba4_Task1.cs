@@ -62,8 +62,8 @@ public class Laba4_Task1 : MonoBehaviour
             float y = startPosition.y + ((step / (2 * Mathf.PI)) * angle);
 
             Vector3 newPosition = new Vector3(x, y, z);
-            // The path counts only speed times time, without the vertical component of the helix.
-            totalPath = speed * elapsedTime;
+            // The helix rises tan φ per unit of horizontal travel, so its length is v·t / cos φ.
+            totalPath = speed * elapsedTime / Mathf.Cos(phi * Mathf.Deg2Rad);
 
             plane.position = newPosition;
 
@@ -76,30 +76,35 @@ public class Laba4_Task1 : MonoBehaviour
     public void StartMovement()
     {
         // Проверка на корректность ввода
-        if (!float.TryParse(startSpeed.text, out speed) || speed <= 0)
+        if (!float.TryParse(startSpeed.text, out float newSpeed) || newSpeed <= 0)
         {
             startSpeed.text = "Ошибка ввода скорости!";
             return;
         }
 
-        if (!float.TryParse(startTime.text, out time) || time <= 0)
+        if (!float.TryParse(startTime.text, out float newTime) || newTime <= 0)
         {
             startTime.text = "Ошибка ввода времени!";
             return;
         }
 
-        if (!float.TryParse(startRadius.text, out radius) || radius <= 0)
+        if (!float.TryParse(startRadius.text, out float newRadius) || newRadius <= 0)
         {
             startRadius.text = "Ошибка ввода радиуса!";
             return;
         }
 
         // Angle must be strictly between 0 and 90 degrees, so tan is finite and positive.
-        if (!float.TryParse(startAngle.text, out phi) || phi <= 0 || phi >= 90f)
+        if (!float.TryParse(startAngle.text, out float newPhi) || newPhi <= 0 || newPhi >= 90f)
         {
             startAngle.text = "Ошибка ввода угла!";
             return;
         }
+
+        speed = newSpeed;
+        time = newTime;
+        radius = newRadius;
+        phi = newPhi;
 
         // Конвертируем угол в радианы
         float radiansAngle = phi * Mathf.Deg2Rad;

@@ -62,8 +62,8 @@ public class Laba4_Task2 : MonoBehaviour
                     speed +
                     acceleration * elapsedTime;
 
-                // пройденный путь
-                totalPath += Mathf.Abs(speedAtTime) * Time.deltaTime;
+                // пройденный путь по винтовой линии: горизонтальная скорость / cos φ
+                totalPath += Mathf.Abs(speedAtTime) * Time.deltaTime / Mathf.Cos(phi * Mathf.Deg2Rad);
 
                 // угловая скорость
                 float angularSpeed = speedAtTime / radius;
@@ -108,7 +108,7 @@ public class Laba4_Task2 : MonoBehaviour
     public void StartMovement()
     {
         // проверка скорости
-        if (!float.TryParse(startSpeed.text, out speed))
+        if (!float.TryParse(startSpeed.text, out float newSpeed))
         {
 
             startSpeed.text =
@@ -117,7 +117,7 @@ public class Laba4_Task2 : MonoBehaviour
         }
 
         // проверка ускорения
-        if (!float.TryParse(startAcceleration.text, out acceleration))
+        if (!float.TryParse(startAcceleration.text, out float newAcceleration))
         {
 
             startAcceleration.text =
@@ -126,7 +126,7 @@ public class Laba4_Task2 : MonoBehaviour
         }
 
         // проверка времени
-        if (!float.TryParse(startTime.text, out time) || time <= 0)
+        if (!float.TryParse(startTime.text, out float newTime) || newTime <= 0)
         {
 
             // Time and radius must be positive, because radius divides the angular speed.
@@ -136,7 +136,7 @@ public class Laba4_Task2 : MonoBehaviour
         }
 
         // проверка радиуса
-        if (!float.TryParse(startRadius.text, out radius) || radius <= 0)
+        if (!float.TryParse(startRadius.text, out float newRadius) || newRadius <= 0)
         {
 
             startRadius.text =
@@ -145,7 +145,7 @@ public class Laba4_Task2 : MonoBehaviour
         }
 
         // проверка угла
-        if (!float.TryParse(startAngle.text, out phi) || phi <= 0 || phi >= 90)
+        if (!float.TryParse(startAngle.text, out float newPhi) || newPhi <= 0 || newPhi >= 90)
         {
 
             // The slope must lie strictly between 0 and 90 degrees, since Tan grows without bound
@@ -154,6 +154,12 @@ public class Laba4_Task2 : MonoBehaviour
                 "Ошибка ввода угла!";
             return;
         }
+
+        speed = newSpeed;
+        acceleration = newAcceleration;
+        time = newTime;
+        radius = newRadius;
+        phi = newPhi;
 
         // перевод угла в радианы
         float phiRad = phi * Mathf.Deg2Rad;

@@ -38,7 +38,7 @@ public class Laba5_Task1 : MonoBehaviour
             float vy = speed * Mathf.Sin(rad);  // вертикальная скорость
 
             // координаты
-            float x = startPosition.x + vx * elapsedTime;
+            float x = startPosition.z + vx * elapsedTime;
             // Closed-form position from launch time, so frame rate does not change the path.
             float y = startPosition.y + height + vy * elapsedTime - 0.5f * Physics.gravity.magnitude * elapsedTime * elapsedTime;
 
@@ -50,9 +50,8 @@ public class Laba5_Task1 : MonoBehaviour
                 isMoving = false;
             }
 
-            // Horizontal travel goes along world z and x is pinned to 0, leaving startPosition.x
-            // and z unused for display.
-            plane.position = new Vector3(0, y, x);
+            // Horizontal travel goes along world z from the start; world x stays at startPosition.x.
+            plane.position = new Vector3(startPosition.x, y, x);
         }
     }
 
@@ -60,7 +59,7 @@ public class Laba5_Task1 : MonoBehaviour
     {
 
         // обработка ввода скорости
-        if (!float.TryParse(startSpeed.text, out speed) || speed <= 0)
+        if (!float.TryParse(startSpeed.text, out float newSpeed) || newSpeed <= 0)
         {
 
             startSpeed.text = "Ошибка ввода скорости!";
@@ -68,7 +67,7 @@ public class Laba5_Task1 : MonoBehaviour
         }
 
         // обработка ввода высоты
-        if (!float.TryParse(startHeight.text, out height) || height < 0)
+        if (!float.TryParse(startHeight.text, out float newHeight) || newHeight < 0)
         {
 
             startHeight.text = "Ошибка ввода высоты!";
@@ -76,7 +75,7 @@ public class Laba5_Task1 : MonoBehaviour
         }
 
         // обработка ввода угла
-        if (!float.TryParse(startAngle.text, out angle))
+        if (!float.TryParse(startAngle.text, out float newAngle))
         {
 
             // Any angle is accepted; negative angles throw downward, and cos < 0 makes the range
@@ -84,6 +83,10 @@ public class Laba5_Task1 : MonoBehaviour
             startAngle.text = "Ошибка ввода угла!";
             return;
         }
+
+        speed = newSpeed;
+        height = newHeight;
+        angle = newAngle;
 
         // запуск
         isMoving = true;

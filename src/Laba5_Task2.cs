@@ -43,7 +43,7 @@ public class Laba5_Task2 : MonoBehaviour
             float vy = acceleration * Mathf.Sin(rad);  // вертикальная скорость тела
 
             // координаты
-            float x = startPosition.x + vx * elapsedTime;
+            float x = startPosition.z + vx * elapsedTime;
             float y = startPosition.y + height + vy * elapsedTime - 0.5f * Physics.gravity.magnitude * elapsedTime * elapsedTime;
 
             // Flight ends at startPosition.y; the body is drawn height above that.
@@ -53,8 +53,8 @@ public class Laba5_Task2 : MonoBehaviour
                 isMoving = false;
             }
 
-            // Travel goes along world z with x fixed at 0.
-            plane.position = new Vector3(0, y, x);
+            // Travel goes along world z from the start, with x fixed at startPosition.x.
+            plane.position = new Vector3(startPosition.x, y, x);
         }
     }
 
@@ -62,7 +62,7 @@ public class Laba5_Task2 : MonoBehaviour
     {
 
         // обработка ввода высоты
-        if (!float.TryParse(startHeight.text, out height) || height < 0)
+        if (!float.TryParse(startHeight.text, out float newHeight) || newHeight < 0)
         {
 
             startHeight.text = "Ошибка ввода высоты!";
@@ -70,7 +70,7 @@ public class Laba5_Task2 : MonoBehaviour
         }
 
         // обработка ввода ускорения
-        if (!float.TryParse(startAcceleration.text, out acceleration) || acceleration <= 0)
+        if (!float.TryParse(startAcceleration.text, out float newAcceleration) || newAcceleration <= 0)
         {
 
             // Must be positive, otherwise there is no launch speed.
@@ -79,12 +79,16 @@ public class Laba5_Task2 : MonoBehaviour
         }
 
         // обработка ввода угла
-        if (!float.TryParse(startAngle.text, out angle))
+        if (!float.TryParse(startAngle.text, out float newAngle))
         {
 
             startAngle.text = "Ошибка ввода угла!";
             return;
         }
+
+        height = newHeight;
+        acceleration = newAcceleration;
+        angle = newAngle;
 
         // запуск
         isMoving = true;
@@ -119,8 +123,8 @@ public class Laba5_Task2 : MonoBehaviour
         // вертикальное перемещение тела к моменту приземления
         float finalForwardVy = vy * time - 0.5f * Physics.gravity.magnitude * time * time;
 
-        // средняя скорость тела
-        float avgSpeed = Mathf.Sqrt(finalForwardVy * finalForwardVy + range * range) / time;
+        // средняя скорость тела; без полета (time = 0) она равна начальной
+        float avgSpeed = time > 0 ? Mathf.Sqrt(finalForwardVy * finalForwardVy + range * range) / time : acceleration;
 
         // вертикальная скорость тела в конце движения
         float finalSpeedVx = vy - Physics.gravity.magnitude * time;

@@ -44,37 +44,26 @@ public class Laba5_Task3 : MonoBehaviour
         {
             elapsedTime += Time.deltaTime;
 
-            float rad = angle * Mathf.Deg2Rad;
-
-            // Unlike Laba5_Task2, the entered value also adds a thrust along the launch direction
-            // every frame.
-            float ax = acceleration * Mathf.Cos(rad);   // ускорение горизонтального полета
-            float ay = acceleration * Mathf.Sin(rad);   // ускорение вертикального полета
-
-
-            // Обновляем скорости по времени 
-            vx += ax * Time.deltaTime;
-            // Gravity enters both here and in the y step below, so the drawn drop is faster than
-            // the closed-form figures shown on screen.
-            vy += ay * Time.deltaTime - Physics.gravity.magnitude * Time.deltaTime;     // - ускорение свободного падения по времени
+            // Обновляем скорости по времени: как в Laba5_Task2, vx постоянна, vy меняет только сила
+            // тяжести
+            vy -= Physics.gravity.magnitude * Time.deltaTime;     // - ускорение свободного падения по времени
 
             // обновляем координаты
             float x = plane.position.z + vx * Time.deltaTime;
             // Steps from the current position, so deltaTime jitter changes the path between runs.
-            float y = plane.position.y + vy * Time.deltaTime - 0.5f * Physics.gravity.magnitude * Time.deltaTime * Time.deltaTime;
+            float y = plane.position.y + vy * Time.deltaTime;
 
             // Если достигли земли
             if (y <= startPosition.y)
             {
-                // Landing is checked against startPosition.y while launch starts at y = height, so
-                // the two must share the same base.
+                // Launch starts height above startPosition, so the body lands back at its level.
                 y = startPosition.y;
                 isMoving = false;
                 hasLanded = true;
             }
 
             // Применение новых координат
-            plane.position = new Vector3(0, y, x);
+            plane.position = new Vector3(startPosition.x, y, x);
         }
         else if (hasLanded)
         {
@@ -120,7 +109,7 @@ public class Laba5_Task3 : MonoBehaviour
         hasLanded = false;
 
         // тело возвращается на исходную позицию
-        plane.position = new Vector3(0, height, 0);
+        plane.position = startPosition + new Vector3(0, height, 0);
 
         // перевод в радианы
         float rad = angle * Mathf.Deg2Rad;
@@ -138,8 +127,6 @@ public class Laba5_Task3 : MonoBehaviour
         // вычисляем характеристики движения
 
         float finalSpeedVx = vx; // горизонтальная скорость постоянна (нет ускорения)
-        // Displayed figures ignore the per-frame thrust and use plain gravity fall from the launch
-        // speed.
         float finalSpeedVy = vy - Physics.gravity.magnitude * time; // вертикальная скорость с учетом гравитации
 
         float finalSpeed = Mathf.Sqrt(finalSpeedVx * finalSpeedVx + finalSpeedVy * finalSpeedVy);
@@ -147,8 +134,19 @@ public class Laba5_Task3 : MonoBehaviour
         float forwardDistance = finalSpeedVx * time; // горизонтальная дальность
         float forwardDistanceVy = vy * time - 0.5f * Physics.gravity.magnitude * time * time;
 
-        float totalDistance = Mathf.Sqrt(forwardDistance * forwardDistance + forwardDistanceVy * forwardDistanceVy);
-        float avgSpeed = totalDistance / time;
+        // Полный путь - длина траектории, ∫√(vx² + vy²) dt, методом интегрирования
+        int steps = 1000;
+        float stepSize = time / steps;
+        float totalDistance = 0f;
+
+        for (int i = 0; i < steps; i++)
+        {
+            float stepVy = vy - Physics.gravity.magnitude * (i + 0.5f) * stepSize;
+            totalDistance += Mathf.Sqrt(vx * vx + stepVy * stepVy) * stepSize;
+        }
+
+        // без полета (time = 0) средняя скорость равна начальной
+        float avgSpeed = time > 0 ? totalDistance / time : acceleration;
 
         // вывод на экран
         timeText.text = $"{time:F2} сек";

@@ -75,13 +75,13 @@ public class Task3 : MonoBehaviour
     public void StartMovement()
     {
         // Проверка значений на корректность
-        if (!float.TryParse(RadiusInput.text, out radius) || radius <= 0)
+        if (!float.TryParse(RadiusInput.text, out float newRadius) || newRadius <= 0)
         {
             RadiusInput.text = "Ошибка ввода радиуса!";
             return;
         }
 
-        if (!float.TryParse(timeInput.text, out time) || time <= 0)
+        if (!float.TryParse(timeInput.text, out float newTime) || newTime <= 0)
         {
             timeInput.text = "Ошибка ввода времени!";
             return;
@@ -89,11 +89,15 @@ public class Task3 : MonoBehaviour
 
         // Frequency must be positive, so the angle always grows and the plane circles counter to
         // the x-to-z sweep of increasing angle.
-        if (!float.TryParse(frequencyInput.text, out frequency) || frequency <= 0)
+        if (!float.TryParse(frequencyInput.text, out float newFrequency) || newFrequency <= 0)
         {
             frequencyInput.text = "Ошибка ввода частоты!";
             return;
         }
+
+        radius = newRadius;
+        time = newTime;
+        frequency = newFrequency;
 
         // Вычисляем угловую скорость (omega = 2 * PI * frequency) для движения по окружности
         angularVelocity = 2 * Mathf.PI * frequency;

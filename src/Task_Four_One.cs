@@ -43,9 +43,11 @@ public class Task_Four_One : MonoBehaviour
     public void StartMovement()
     {
         // Both speeds must parse before either run state changes.
-        if (float.TryParse(velocityInputX.text, out velocityX) &&
-            float.TryParse(velocityInputZ.text, out velocityZ))
+        if (float.TryParse(velocityInputX.text, out float newVelocityX) &&
+            float.TryParse(velocityInputZ.text, out float newVelocityZ))
         {
+            velocityX = newVelocityX;
+            velocityZ = newVelocityZ;
             time = 0;
             isMoving = true;
         }

@@ -74,8 +74,8 @@ public class Task_Four_Three : MonoBehaviour
     public void StartMovement()
     {
         // Проверка корректности ввода координат
-        if (!float.TryParse(coordinateInputX.text, out coordinateStartX) ||
-            !float.TryParse(coordinateInputZ.text, out coordinateStartZ))
+        if (!float.TryParse(coordinateInputX.text, out float newCoordinateStartX) ||
+            !float.TryParse(coordinateInputZ.text, out float newCoordinateStartZ))
         {
             coordinateTextX.text = "Ошибка ввода координат!";
             coordinateTextZ.text = "Ошибка ввода координат!";
@@ -83,8 +83,8 @@ public class Task_Four_Three : MonoBehaviour
         }
 
         // Проверка корректности ввода ускорения
-        if (!float.TryParse(boostInputX.text, out boostX) ||
-            !float.TryParse(boostInputZ.text, out boostZ))
+        if (!float.TryParse(boostInputX.text, out float newBoostX) ||
+            !float.TryParse(boostInputZ.text, out float newBoostZ))
         {
             // The error replaces the acceleration input text.
             boostInputX.text = "Ошибка ввода ускорения!";
@@ -93,9 +93,15 @@ public class Task_Four_Three : MonoBehaviour
         }
 
         // Проверка корректности ввода начальной скорости
-        if (float.TryParse(velocityInputX.text, out velocityStartX) &&
-            float.TryParse(velocityInputZ.text, out velocityStartZ))
+        if (float.TryParse(velocityInputX.text, out float newVelocityStartX) &&
+            float.TryParse(velocityInputZ.text, out float newVelocityStartZ))
         {
+            coordinateStartX = newCoordinateStartX;
+            coordinateStartZ = newCoordinateStartZ;
+            boostX = newBoostX;
+            boostZ = newBoostZ;
+            velocityStartX = newVelocityStartX;
+            velocityStartZ = newVelocityStartZ;
             // Path totals reset only on a successful start, so a stopped run's totals stay visible
             // until then.
             time = 0;

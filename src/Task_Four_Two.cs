@@ -55,17 +55,21 @@ public class Task_Four_Two : MonoBehaviour
     public void StartMovement()
     {
         // Проверка корректности ввода координат
-        if (!float.TryParse(coordinateInputX.text, out coordinateStartX) ||
-            !float.TryParse(coordinateInputZ.text, out coordinateStartZ))
+        if (!float.TryParse(coordinateInputX.text, out float newCoordinateStartX) ||
+            !float.TryParse(coordinateInputZ.text, out float newCoordinateStartZ))
         {
             coordinateTextX.text = "Ошибка ввода координат!";
             coordinateTextZ.text = "Ошибка ввода координат!";
             return;
         }
 
-        if (float.TryParse(velocityInputX.text, out velocityX) &&
-            float.TryParse(velocityInputZ.text, out velocityZ))
+        if (float.TryParse(velocityInputX.text, out float newVelocityX) &&
+            float.TryParse(velocityInputZ.text, out float newVelocityZ))
         {
+            coordinateStartX = newCoordinateStartX;
+            coordinateStartZ = newCoordinateStartZ;
+            velocityX = newVelocityX;
+            velocityZ = newVelocityZ;
             // Time resets, but the car stays where it was until StopMovement.
             time = 0;
             isMoving = true;

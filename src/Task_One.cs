@@ -39,8 +39,9 @@ public class Task_One : MonoBehaviour
 
     public void StartMovement()
     {
-        if (float.TryParse(velocityInput.text, out velocity))
+        if (float.TryParse(velocityInput.text, out float newVelocity))
         {
+            velocity = newVelocity;
             // Restarting resets time but not the car's position.
             time = 0;
             isMoving = true;

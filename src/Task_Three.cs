@@ -55,21 +55,24 @@ public class Task_Three : MonoBehaviour
 
     public void StartMovement()
     {
-        if (!float.TryParse(coordinateInput.text, out coordinateStart))
+        if (!float.TryParse(coordinateInput.text, out float newCoordinateStart))
         {
             coordinateText.text = "Ошибка ввода координаты!";
             return;
         }
 
         // A bad acceleration is reported in the input field itself, and the run does not start.
-        if (!float.TryParse(boostInput.text, out boost))
+        if (!float.TryParse(boostInput.text, out float newBoost))
         {
             boostInput.text = "Ошибка ввода ускорения!";
             return;
         }
 
-        if (float.TryParse(velocityInput.text, out velocityStart))
+        if (float.TryParse(velocityInput.text, out float newVelocityStart))
         {
+            coordinateStart = newCoordinateStart;
+            boost = newBoost;
+            velocityStart = newVelocityStart;
             time = 0;
             // The total path resets only when all three inputs parse.
             totalPath = 0f;

@@ -46,14 +46,16 @@ public class Task_Two : MonoBehaviour
     public void StartMovement()
     {
         // A bad coordinate returns before velocity is read, so an earlier motion keeps running.
-        if (!float.TryParse(coordinateInput.text, out coordinateStart))
+        if (!float.TryParse(coordinateInput.text, out float newCoordinateStart))
         {
             coordinateText.text = "Ошибка ввода координаты!";
             return;
         }
 
-        if (float.TryParse(velocityInput.text, out velocity))
+        if (float.TryParse(velocityInput.text, out float newVelocity))
         {
+            coordinateStart = newCoordinateStart;
+            velocity = newVelocity;
             time = 0;
             isMoving = true;
         }

@@ -188,6 +188,9 @@ public class Lab1To5Tests
         Assert.Equal("3.00 c", scene.Text("timeText"));
         Assert.Equal("0.75", scene.Text("RPTText"));
         Near(new Vector3(0f, 0f, -2f), scene.Position("airplane"));
+
+        scene.Do("RadiusInput=-1", "StartMovement", "run=1");
+        Assert.Equal("3.14 м/c", scene.Text("speedText"));
     }
 
     [Theory]
@@ -225,6 +228,7 @@ public class Lab1To5Tests
         Assert.Equal(new Vector3(0f, 5f, 0f), scene.Position("airplane"));
 
         scene.Do("run=2.3");
+        Assert.Equal("2.00", scene.Text("PathText"));
         Assert.Equal("5.00", scene.Text("SpeedText"));
         Assert.Equal("8", scene.Text("BoostText"));
         Near(new Vector3(0f, 5f, 12f), scene.Position("airplane"), 0.1f);
@@ -248,7 +252,7 @@ public class Lab1To5Tests
     {
         Scene scene = Play("Laba4_Task1", "startSpeed=2", "startTime=3", "startRadius=1", "startAngle=45", "StartMovement", "run=2");
         Assert.Equal("Время: 2.00 с", scene.Text("timeText"));
-        Assert.Equal("Пройденный путь: 4.00 м", scene.Text("pathText"));
+        Assert.Equal("Пройденный путь: 5.66 м", scene.Text("pathText"));
         Assert.Equal("Угол подъема: 45.00°", scene.Text("angleText"));
         Near(new Vector3(Mathf.Cos(4f), 4f, Mathf.Sin(4f)), scene.Position("plane"), 0.02f);
 
@@ -266,8 +270,8 @@ public class Lab1To5Tests
         Vector3 p = scene.Position("plane");
         Assert.Equal($"X={p.x:F2}, Y={p.y:F2}, Z={p.z:F2}", scene.Text("coordText"));
         float path = float.Parse(scene.Text("pathText").Split(' ')[0]);
-        Assert.Equal(1.25f, path, 0.02f);
-        Assert.Equal(Mathf.Tan(30f * Mathf.Deg2Rad) * path, p.y, 0.02f);
+        Assert.Equal(1.25f / Mathf.Cos(30f * Mathf.Deg2Rad), path, 0.02f);
+        Assert.Equal(Mathf.Sin(30f * Mathf.Deg2Rad) * path, p.y, 0.02f);
     }
 
     [Fact]
@@ -304,9 +308,10 @@ public class Lab1To5Tests
     [Fact]
     public void LabFiveTaskThreeSlidesOnAfterLanding()
     {
-        Scene scene = Play("Laba5_Task3", "startHeight=5", "startAngle=30", "startAcceleration=10", "StartMovement", "run=3");
-        Assert.Equal("15.06 м", scene.Text("totalPathText"));
+        Scene scene = Play("Laba5_Task3", "startHeight=5", "startAngle=30", "startAcceleration=10", "StartMovement", "run=1.64");
+        Assert.Equal("16.69 м", scene.Text("totalPathText"));
         Assert.Equal(0f, scene.Position("plane").y);
+        Assert.Equal(14.21f, scene.Position("plane").z, 0.1f);
 
         float landed = scene.Position("plane").z;
         scene.Do("run=1");
