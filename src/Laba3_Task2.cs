@@ -77,9 +77,9 @@ public class Laba3_Task2 : MonoBehaviour
 
                 if (t3_adjusted > 0 && t1_adjusted > 0)
                 {
-                    // Расчет пройденного пути за все время
+                    // Расчет пройденного пути от t1 до t3
                     int steps = 1000;
-                    float stepSize = t1_adjusted / steps;
+                    float stepSize = t3_adjusted / steps;
                     float totalPath = 0f;
 
                     for (int i = 0; i < steps; i++)
@@ -111,32 +111,40 @@ public class Laba3_Task2 : MonoBehaviour
     public void StartMovement()
     {
         // Проверка корректности ввода
-        if (!float.TryParse(AInput.text, out A) || !float.TryParse(BInput.text, out B) ||
-            !float.TryParse(CInput.text, out C) || !float.TryParse(DInput.text, out D))
+        if (!float.TryParse(AInput.text, out float newA) || !float.TryParse(BInput.text, out float newB) ||
+            !float.TryParse(CInput.text, out float newC) || !float.TryParse(DInput.text, out float newD))
         {
             // Bad coefficients are only logged; the input fields keep their text.
             Debug.Log("Ошибка ввода A, B, C или D!");
             return;
         }
 
-        if (!float.TryParse(t1_Input.text, out t1) || t1 <= 0)
+        if (!float.TryParse(t1_Input.text, out float newT1) || newT1 <= 0)
         {
             t1_Input.text = "Ошибка ввода t1!";
             return;
         }
 
-        if (!float.TryParse(t2_Input.text, out t2) || t2 <= 0 || t2 <= t1)
+        if (!float.TryParse(t2_Input.text, out float newT2) || newT2 <= 0 || newT2 <= newT1)
         {
             t2_Input.text = "Ошибка ввода t2!";
             return;
         }
 
         // Enforces t1 < t3 < t2 so the t3 values exist while the object is still moving.
-        if (!float.TryParse(t3_Input.text, out t3) || t3 <= 0 || t3 <= t1 || t3 >= t2)
+        if (!float.TryParse(t3_Input.text, out float newT3) || newT3 <= 0 || newT3 <= newT1 || newT3 >= newT2)
         {
             t3_Input.text = "Ошибка ввода t3!";
             return;
         }
+
+        A = newA;
+        B = newB;
+        C = newC;
+        D = newD;
+        t1 = newT1;
+        t2 = newT2;
+        t3 = newT3;
 
         // Запуск движения
         isMoving = true;

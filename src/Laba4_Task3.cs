@@ -53,8 +53,8 @@ public class Laba4_Task3 : MonoBehaviour
                     accelerationA * elapsedTime +
                     0.5f * accelerationB * elapsedTime * elapsedTime;
 
-                // пройденный путь
-                totalPath += Mathf.Abs(speedAtTime) * Time.deltaTime;
+                // пройденный путь по винтовой линии: горизонтальная скорость / cos φ
+                totalPath += Mathf.Abs(speedAtTime) * Time.deltaTime / Mathf.Cos(phi * Mathf.Deg2Rad);
 
                 // угловая скорость
                 float angularSpeed = speedAtTime / radius;
@@ -93,7 +93,7 @@ public class Laba4_Task3 : MonoBehaviour
     public void StartMovement()
     {
         // проверка начальной скорости
-        if (!float.TryParse(startSpeed.text, out speed) || speed < 0)
+        if (!float.TryParse(startSpeed.text, out float newSpeed) || newSpeed < 0)
         {
 
             // Unlike Laba4_Task2, a negative start speed is rejected here, though A or B can still
@@ -104,7 +104,7 @@ public class Laba4_Task3 : MonoBehaviour
         }
 
         // проверка A
-        if (!float.TryParse(startA.text, out accelerationA))
+        if (!float.TryParse(startA.text, out float newAccelerationA))
         {
 
             startA.text =
@@ -113,7 +113,7 @@ public class Laba4_Task3 : MonoBehaviour
         }
 
         // проверка B
-        if (!float.TryParse(startB.text, out accelerationB))
+        if (!float.TryParse(startB.text, out float newAccelerationB))
         {
 
             startB.text =
@@ -122,7 +122,7 @@ public class Laba4_Task3 : MonoBehaviour
         }
 
         // проверка времени
-        if (!float.TryParse(startTime.text, out time) || time <= 0)
+        if (!float.TryParse(startTime.text, out float newTime) || newTime <= 0)
         {
 
             startTime.text =
@@ -131,7 +131,7 @@ public class Laba4_Task3 : MonoBehaviour
         }
 
         // проверка радиуса
-        if (!float.TryParse(startRadius.text, out radius) || radius <= 0)
+        if (!float.TryParse(startRadius.text, out float newRadius) || newRadius <= 0)
         {
 
             startRadius.text =
@@ -140,7 +140,7 @@ public class Laba4_Task3 : MonoBehaviour
         }
 
         // проверка угла наклона траектории
-        if (!float.TryParse(startAngle.text, out phi) || phi <= 0 || phi >= 90)
+        if (!float.TryParse(startAngle.text, out float newPhi) || newPhi <= 0 || newPhi >= 90)
         {
 
             // Slope must lie strictly between 0 and 90 degrees so Tan stays finite and positive.
@@ -148,6 +148,13 @@ public class Laba4_Task3 : MonoBehaviour
                 "Ошибка ввода угла!";
             return;
         }
+
+        speed = newSpeed;
+        accelerationA = newAccelerationA;
+        accelerationB = newAccelerationB;
+        time = newTime;
+        radius = newRadius;
+        phi = newPhi;
 
         // перевод угла в радианы
         float phiRad = phi * Mathf.Deg2Rad;

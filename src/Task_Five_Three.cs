@@ -89,9 +89,9 @@ public class Task_Five_Three : MonoBehaviour
     public void StartMovement()
     {
         // Проверка корректности ввода координат
-        if (!float.TryParse(coordinateInputX.text, out coordinateStartX) ||
-            !float.TryParse(coordinateInputY.text, out coordinateStartY) ||
-            !float.TryParse(coordinateInputZ.text, out coordinateStartZ))
+        if (!float.TryParse(coordinateInputX.text, out float newCoordinateStartX) ||
+            !float.TryParse(coordinateInputY.text, out float newCoordinateStartY) ||
+            !float.TryParse(coordinateInputZ.text, out float newCoordinateStartZ))
         {
             coordinateTextX.text = "Ошибка ввода координат!";
             coordinateTextY.text = "Ошибка ввода координат!";
@@ -100,9 +100,9 @@ public class Task_Five_Three : MonoBehaviour
         }
 
         // Проверка корректности ввода ускорения
-        if (!float.TryParse(boostInputX.text, out boostX) ||
-            !float.TryParse(boostInputY.text, out boostY) ||
-            !float.TryParse(boostInputZ.text, out boostZ))
+        if (!float.TryParse(boostInputX.text, out float newBoostX) ||
+            !float.TryParse(boostInputY.text, out float newBoostY) ||
+            !float.TryParse(boostInputZ.text, out float newBoostZ))
         {
             // The acceleration error text overwrites the input fields themselves, so it must be
             // cleared before the next try.
@@ -113,10 +113,19 @@ public class Task_Five_Three : MonoBehaviour
         }
 
         // Проверка корректности ввода начальной скорости
-        if (float.TryParse(velocityInputX.text, out velocityStartX) &&
-            float.TryParse(velocityInputY.text, out velocityStartY) &&
-            float.TryParse(velocityInputZ.text, out velocityStartZ))
+        if (float.TryParse(velocityInputX.text, out float newVelocityStartX) &&
+            float.TryParse(velocityInputY.text, out float newVelocityStartY) &&
+            float.TryParse(velocityInputZ.text, out float newVelocityStartZ))
         {
+            coordinateStartX = newCoordinateStartX;
+            coordinateStartY = newCoordinateStartY;
+            coordinateStartZ = newCoordinateStartZ;
+            boostX = newBoostX;
+            boostY = newBoostY;
+            boostZ = newBoostZ;
+            velocityStartX = newVelocityStartX;
+            velocityStartY = newVelocityStartY;
+            velocityStartZ = newVelocityStartZ;
             // Time and path totals reset only when all nine values parse. A failed start leaves a
             // running motion untouched.
             time = 0;

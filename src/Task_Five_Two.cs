@@ -65,9 +65,9 @@ public class Task_Five_Two : MonoBehaviour
     public void StartMovement()
     {
         // Проверка корректности ввода координат
-        if (!float.TryParse(coordinateInputX.text, out coordinateStartX) ||
-            !float.TryParse(coordinateInputY.text, out coordinateStartY) ||
-            !float.TryParse(coordinateInputZ.text, out coordinateStartZ))
+        if (!float.TryParse(coordinateInputX.text, out float newCoordinateStartX) ||
+            !float.TryParse(coordinateInputY.text, out float newCoordinateStartY) ||
+            !float.TryParse(coordinateInputZ.text, out float newCoordinateStartZ))
         {
             coordinateTextX.text = "Ошибка ввода координат!";
             coordinateTextY.text = "Ошибка ввода координат!";
@@ -75,10 +75,16 @@ public class Task_Five_Two : MonoBehaviour
             return;
         }
 
-        if (float.TryParse(velocityInputX.text, out velocityX) &&
-            float.TryParse(velocityInputY.text, out velocityY) &&
-            float.TryParse(velocityInputZ.text, out velocityZ))
+        if (float.TryParse(velocityInputX.text, out float newVelocityX) &&
+            float.TryParse(velocityInputY.text, out float newVelocityY) &&
+            float.TryParse(velocityInputZ.text, out float newVelocityZ))
         {
+            coordinateStartX = newCoordinateStartX;
+            coordinateStartY = newCoordinateStartY;
+            coordinateStartZ = newCoordinateStartZ;
+            velocityX = newVelocityX;
+            velocityY = newVelocityY;
+            velocityZ = newVelocityZ;
             // This restart does not move the car back; StopMovement does that.
             time = 0;
             isMoving = true;

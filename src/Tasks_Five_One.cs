@@ -45,10 +45,13 @@ public class Tasks_Five_One : MonoBehaviour
 
     public void StartMovement()
     {
-        if (float.TryParse(velocityInputX.text, out velocityX) &&
-            float.TryParse(velocityInputY.text, out velocityY) &&
-            float.TryParse(velocityInputZ.text, out velocityZ))
+        if (float.TryParse(velocityInputX.text, out float newVelocityX) &&
+            float.TryParse(velocityInputY.text, out float newVelocityY) &&
+            float.TryParse(velocityInputZ.text, out float newVelocityZ))
         {
+            velocityX = newVelocityX;
+            velocityY = newVelocityY;
+            velocityZ = newVelocityZ;
             // Time restarts from zero, but the car stays where it is; only StopMovement puts it
             // back.
             time = 0;

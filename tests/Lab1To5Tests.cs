@@ -243,7 +243,7 @@ public class Lab1To5Tests
         Assert.Equal("Y: 3.00", scene.Text("SpeedTextY"));
         Assert.Equal("Z: 2.00", scene.Text("BoostTextZ"));
         Assert.Equal("Y: 6.00", scene.Text("BoostTextY"));
-        Assert.Equal("4.12", scene.Text("PathText"));
+        Assert.Equal("1.44", scene.Text("PathText"));
         Near(new Vector3(0f, 3.375f, 2.25f), scene.Position("objectTransform"), 0.05f);
     }
 
@@ -280,7 +280,7 @@ public class Lab1To5Tests
         Scene scene = Play("Laba4_Task3", "startSpeed=1", "startA=2", "startB=2", "startTime=1", "startRadius=2", "startAngle=30",
             "StartMovement", "run=0.5");
         float path = float.Parse(scene.Text("pathText").Split(' ')[2]);
-        Assert.Equal(0.5f + 0.25f + 0.125f / 3f, path, 0.05f);
+        Assert.Equal((0.5f + 0.25f + 0.125f / 3f) / Mathf.Cos(30f * Mathf.Deg2Rad), path, 0.05f);
     }
 
     [Fact]
