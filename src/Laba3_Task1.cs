@@ -64,32 +64,32 @@ public class Laba3_Task1 : MonoBehaviour
             // Рассчитываем пройденный путь, скорость и ускорение в момент t3
             if (elapsedTime >= t3)
             {
-                float t1_elapsedTime = t2 - t1;
+                float t2_elapsedTime = t2 - t1;
                 float t3_elapsedTime = t3 - t1;
 
-                if (t3_elapsedTime > 0 && t1_elapsedTime > 0)
+                if (t3_elapsedTime > 0 && t2_elapsedTime > 0)
                 {
                     // Рассчитываем путь от t1 до t3 методом интегрирования
                     int steps = 10000;
                     float stepSize = t3_elapsedTime / steps;
-                    float PathAiringTime = 0f;
+                    float totalPath = 0f;
 
                     for (int i = 0; i < steps; i++)
                     {
                         float time = i * stepSize;
                         float speed = A * time + (B * Mathf.Pow(time, 2)) / 2;
-                        PathAiringTime += Mathf.Abs(speed) * stepSize;
+                        totalPath += Mathf.Abs(speed) * stepSize;
                     }
 
                     // Вычисления для t3
-                    float calculatedPath = A * t3_elapsedTime + (B * Mathf.Pow(t3_elapsedTime, 2)) / 2;
+                    float calculatedSpeed = A * t3_elapsedTime + (B * Mathf.Pow(t3_elapsedTime, 2)) / 2;
                     // Acceleration at t3 measured from t1; it is shown as an integer.
-                    float calculatedSpeed = A + B * t3_elapsedTime;
+                    float calculatedBoost = A + B * t3_elapsedTime;
 
                     // Вывод данных на UI
-                    PathText.text = $"{PathAiringTime:F2}";
-                    SpeedText.text = $"{calculatedPath:F2}";
-                    BoostText.text = $"{calculatedSpeed:F0}";
+                    PathText.text = $"{totalPath:F2}";
+                    SpeedText.text = $"{calculatedSpeed:F2}";
+                    BoostText.text = $"{calculatedBoost:F0}";
                 }
             }
         }

@@ -57,12 +57,10 @@ public class Laba3_Task2 : MonoBehaviour
             // Ускоренное движение
             if (elapsedTime >= t1 && elapsedTime <= t2)
             {
-                float x = A * Mathf.Pow(adjustedTime, 2) / 2 + B * Mathf.Pow(adjustedTime, 3) / 6;
+                float z = A * Mathf.Pow(adjustedTime, 2) / 2 + B * Mathf.Pow(adjustedTime, 3) / 6;
                 float y = C * Mathf.Pow(adjustedTime, 2) / 2 + D * Mathf.Pow(adjustedTime, 3) / 6;
 
-                // The x value goes to the z axis and y to the y axis, matching the Z and Y labels
-                // below.
-                objectTransform.position = startPosition + new Vector3(0f, y, x);
+                objectTransform.position = startPosition + new Vector3(0f, y, z);
             }
             else if (elapsedTime >= t2)
             {
@@ -73,9 +71,9 @@ public class Laba3_Task2 : MonoBehaviour
             if (elapsedTime >= t3)
             {
                 float t3_adjusted = t3 - t1;
-                float t1_adjusted = t2 - t1;
+                float t2_adjusted = t2 - t1;
 
-                if (t3_adjusted > 0 && t1_adjusted > 0)
+                if (t3_adjusted > 0 && t2_adjusted > 0)
                 {
                     // Расчет пройденного пути от t1 до t3
                     int steps = 1000;
@@ -85,23 +83,23 @@ public class Laba3_Task2 : MonoBehaviour
                     for (int i = 0; i < steps; i++)
                     {
                         float time = i * stepSize;
-                        float speedX = A * time + (B * Mathf.Pow(time, 2)) / 2;
+                        float speedZ = A * time + (B * Mathf.Pow(time, 2)) / 2;
                         float speedY = C * time + (D * Mathf.Pow(time, 2)) / 2;
 
-                        totalPath += Mathf.Sqrt(speedX * speedX + speedY * speedY) * stepSize;
+                        totalPath += Mathf.Sqrt(speedZ * speedZ + speedY * speedY) * stepSize;
                     }
 
                     // Подсчет для t3
-                    float speedXAtT3 = A * t3_adjusted + (B * Mathf.Pow(t3_adjusted, 2)) / 2;
+                    float speedZAtT3 = A * t3_adjusted + (B * Mathf.Pow(t3_adjusted, 2)) / 2;
                     float speedYAtT3 = C * t3_adjusted + (D * Mathf.Pow(t3_adjusted, 2)) / 2;
-                    float boostX = A + B * t3_adjusted;
+                    float boostZ = A + B * t3_adjusted;
                     float boostY = C + D * t3_adjusted;
 
                     // Вывод результатов на UI
                     PathText.text = $"{totalPath:F2}";
-                    SpeedTextZ.text = $"Z: {speedXAtT3:F2}";
+                    SpeedTextZ.text = $"Z: {speedZAtT3:F2}";
                     SpeedTextY.text = $"Y: {speedYAtT3:F2}";
-                    BoostTextZ.text = $"Z: {boostX:F2}";
+                    BoostTextZ.text = $"Z: {boostZ:F2}";
                     BoostTextY.text = $"Y: {boostY:F2}";
                 }
             }

@@ -38,7 +38,7 @@ public class Laba5_Task1 : MonoBehaviour
             float vy = speed * Mathf.Sin(rad);  // вертикальная скорость
 
             // координаты
-            float x = startPosition.z + vx * elapsedTime;
+            float z = startPosition.z + vx * elapsedTime;
             // Closed-form position from launch time, so frame rate does not change the path.
             float y = startPosition.y + height + vy * elapsedTime - 0.5f * Physics.gravity.magnitude * elapsedTime * elapsedTime;
 
@@ -51,7 +51,7 @@ public class Laba5_Task1 : MonoBehaviour
             }
 
             // Horizontal travel goes along world z from the start; world x stays at startPosition.x.
-            plane.position = new Vector3(startPosition.x, y, x);
+            plane.position = new Vector3(startPosition.x, y, z);
         }
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using TMPro;
 
 /// <summary>
-/// Like Laba5_Task1, but the value named acceleration is used as the launch speed, and average and
+/// Like Laba5_Task1, but the acceleration field is read as the launch speed, and average and
 /// final speeds are also shown.
 /// </summary>
 public class Laba5_Task2 : MonoBehaviour
@@ -20,7 +20,7 @@ public class Laba5_Task2 : MonoBehaviour
 
     [SerializeField] private Transform plane;
 
-    private float height, acceleration, angle;   // переменные задачи
+    private float height, speed, angle;   // переменные задачи
     private Vector3 startPosition;
     private bool isMoving = false;
     private float elapsedTime = 0f;
@@ -37,13 +37,11 @@ public class Laba5_Task2 : MonoBehaviour
             elapsedTime += Time.deltaTime;
 
             float rad = angle * Mathf.Deg2Rad;
-            // Acceleration is treated as a launch speed here; no acceleration is applied while
-            // flying.
-            float vx = acceleration * Mathf.Cos(rad);  // горизонтальная скорость тела
-            float vy = acceleration * Mathf.Sin(rad);  // вертикальная скорость тела
+            float vx = speed * Mathf.Cos(rad);  // горизонтальная скорость тела
+            float vy = speed * Mathf.Sin(rad);  // вертикальная скорость тела
 
             // координаты
-            float x = startPosition.z + vx * elapsedTime;
+            float z = startPosition.z + vx * elapsedTime;
             float y = startPosition.y + height + vy * elapsedTime - 0.5f * Physics.gravity.magnitude * elapsedTime * elapsedTime;
 
             // Flight ends at startPosition.y; the body is drawn height above that.
@@ -54,7 +52,7 @@ public class Laba5_Task2 : MonoBehaviour
             }
 
             // Travel goes along world z from the start, with x fixed at startPosition.x.
-            plane.position = new Vector3(startPosition.x, y, x);
+            plane.position = new Vector3(startPosition.x, y, z);
         }
     }
 
@@ -70,7 +68,7 @@ public class Laba5_Task2 : MonoBehaviour
         }
 
         // обработка ввода ускорения
-        if (!float.TryParse(startAcceleration.text, out float newAcceleration) || newAcceleration <= 0)
+        if (!float.TryParse(startAcceleration.text, out float newSpeed) || newSpeed <= 0)
         {
 
             // Must be positive, otherwise there is no launch speed.
@@ -87,7 +85,7 @@ public class Laba5_Task2 : MonoBehaviour
         }
 
         height = newHeight;
-        acceleration = newAcceleration;
+        speed = newSpeed;
         angle = newAngle;
 
         // запуск
@@ -103,16 +101,13 @@ public class Laba5_Task2 : MonoBehaviour
         float rad = angle * Mathf.Deg2Rad;
 
         // горизонтальная скорость тела
-        float vx = acceleration * Mathf.Cos(rad);
+        float vx = speed * Mathf.Cos(rad);
 
         // вертикальная скорость тела
-        float vy = acceleration * Mathf.Sin(rad);
-
-        // Начальная вертикальная скорость
-        float VyZero = vy;
+        float vy = speed * Mathf.Sin(rad);
 
         // время полета 
-        float time = (VyZero + Mathf.Sqrt(VyZero * VyZero + 2 * Physics.gravity.magnitude * height)) / Physics.gravity.magnitude;
+        float time = (vy + Mathf.Sqrt(vy * vy + 2 * Physics.gravity.magnitude * height)) / Physics.gravity.magnitude;
 
         // модуль горизонтальной скорости
         float absVx = Mathf.Abs(vx);
@@ -121,16 +116,16 @@ public class Laba5_Task2 : MonoBehaviour
         float range = absVx * time;
 
         // вертикальное перемещение тела к моменту приземления
-        float finalForwardVy = vy * time - 0.5f * Physics.gravity.magnitude * time * time;
+        float displacementY = vy * time - 0.5f * Physics.gravity.magnitude * time * time;
 
         // средняя скорость тела; без полета (time = 0) она равна начальной
-        float avgSpeed = time > 0 ? Mathf.Sqrt(finalForwardVy * finalForwardVy + range * range) / time : acceleration;
+        float avgSpeed = time > 0 ? Mathf.Sqrt(displacementY * displacementY + range * range) / time : speed;
 
         // вертикальная скорость тела в конце движения
-        float finalSpeedVx = vy - Physics.gravity.magnitude * time;
+        float finalSpeedVy = vy - Physics.gravity.magnitude * time;
 
         // модуль скорости тела в конце движения
-        float finalSpeed = Mathf.Sqrt(absVx * absVx + finalSpeedVx * finalSpeedVx);
+        float finalSpeed = Mathf.Sqrt(absVx * absVx + finalSpeedVy * finalSpeedVy);
 
         // Average speed is straight-line displacement over time. Example: range 10, height 5, time
         // 2 gives sqrt(125)/2 ≈ 5.59.

@@ -20,7 +20,7 @@ public class Laba5_Task3 : MonoBehaviour
 
     [SerializeField] private Transform plane;   // объект, который двигается
 
-    private float height, acceleration, angle;   // переменные задачи
+    private float height, speed, angle;   // переменные задачи
     private Vector3 startPosition;
     private bool isMoving = false;
     private float elapsedTime = 0f;
@@ -49,7 +49,7 @@ public class Laba5_Task3 : MonoBehaviour
             vy -= Physics.gravity.magnitude * Time.deltaTime;     // - ускорение свободного падения по времени
 
             // обновляем координаты
-            float x = plane.position.z + vx * Time.deltaTime;
+            float z = plane.position.z + vx * Time.deltaTime;
             // Steps from the current position, so deltaTime jitter changes the path between runs.
             float y = plane.position.y + vy * Time.deltaTime;
 
@@ -63,7 +63,7 @@ public class Laba5_Task3 : MonoBehaviour
             }
 
             // Применение новых координат
-            plane.position = new Vector3(startPosition.x, y, x);
+            plane.position = new Vector3(startPosition.x, y, z);
         }
         else if (hasLanded)
         {
@@ -85,7 +85,7 @@ public class Laba5_Task3 : MonoBehaviour
         }
 
         // обработка ввода ускорения
-        if (!float.TryParse(startAcceleration.text, out acceleration) || acceleration <= 0)
+        if (!float.TryParse(startAcceleration.text, out speed) || speed <= 0)
         {
 
             startAcceleration.text = "Ошибка ввода ускорения!";
@@ -115,14 +115,11 @@ public class Laba5_Task3 : MonoBehaviour
         float rad = angle * Mathf.Deg2Rad;
 
         // Начальное значение скоростей
-        vx = acceleration * Mathf.Cos(rad);
-        vy = acceleration * Mathf.Sin(rad);
-
-        // Начальная вертикальная скорость
-        float VyZero = vy;
+        vx = speed * Mathf.Cos(rad);
+        vy = speed * Mathf.Sin(rad);
 
         // время полета 
-        float time = (VyZero + Mathf.Sqrt(VyZero * VyZero + 2 * Physics.gravity.magnitude * height)) / Physics.gravity.magnitude;
+        float time = (vy + Mathf.Sqrt(vy * vy + 2 * Physics.gravity.magnitude * height)) / Physics.gravity.magnitude;
 
         // вычисляем характеристики движения
 
@@ -132,7 +129,7 @@ public class Laba5_Task3 : MonoBehaviour
         float finalSpeed = Mathf.Sqrt(finalSpeedVx * finalSpeedVx + finalSpeedVy * finalSpeedVy);
 
         float forwardDistance = finalSpeedVx * time; // горизонтальная дальность
-        float forwardDistanceVy = vy * time - 0.5f * Physics.gravity.magnitude * time * time;
+        float displacementY = vy * time - 0.5f * Physics.gravity.magnitude * time * time;
 
         // Полный путь - длина траектории, ∫√(vx² + vy²) dt, методом интегрирования
         int steps = 1000;
@@ -146,12 +143,12 @@ public class Laba5_Task3 : MonoBehaviour
         }
 
         // без полета (time = 0) средняя скорость равна начальной
-        float avgSpeed = time > 0 ? totalDistance / time : acceleration;
+        float avgSpeed = time > 0 ? totalDistance / time : speed;
 
         // вывод на экран
         timeText.text = $"{time:F2} сек";
         rangeText.text = $"{forwardDistance:F2} м";
-        Debug.Log(forwardDistanceVy);
+        Debug.Log(displacementY);
         avgSpeedText.text = $"{avgSpeed:F2} м/с";
         finalSpeedText.text = $"{finalSpeed:F2} м/с";
         totalPathText.text = $"{totalDistance:F2} м";

@@ -35,11 +35,11 @@ public class Task_Two : MonoBehaviour
 
             car.Translate(0, 0, velocity * Time.deltaTime);
             // Example: start 5, v=2 and t=3 gives coordinate 11.
-            float el = coordinateStart + path;
+            float coordinate = coordinateStart + path;
             
             timeText.text = $"{time:F} сек";
             pathText.text = $"{path:F} м";
-            coordinateText.text = $"{el:F}";
+            coordinateText.text = $"{coordinate:F}";
         }
     }
 
