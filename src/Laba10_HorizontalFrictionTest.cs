@@ -56,13 +56,12 @@ public class Laba10_HorizontalFrictionTest : MonoBehaviour
     }
     public void ApplyForce() // Применение силы
     {
-        // Despite the name, this is the sliding friction μ·m·g. With the defaults it is 0.5·5·9.81
-        // ≈ 24.5 N.
-        float normal = mu * mass * Physics.gravity.magnitude;
-        Debug.Log($"Applied Force: {appliedForce}, Friction Force: {normal}");
-        friction_Force.text = normal.ToString();
+        // Sliding friction μ·m·g. With the defaults it is 0.5·5·9.81 ≈ 24.5 N.
+        float frictionForce = mu * mass * Physics.gravity.magnitude;
+        Debug.Log($"Applied Force: {appliedForce}, Friction Force: {frictionForce}");
+        friction_Force.text = frictionForce.ToString();
         // Проверка, превышает ли приложенная сила силу трения
-        if (appliedForce > normal)
+        if (appliedForce > frictionForce)
         {
             // Применяем силу, если она больше силы трения
             rb.constraints &= ~RigidbodyConstraints.FreezePositionZ; // Разморозим движение по Z, чтобы объект начал двигаться

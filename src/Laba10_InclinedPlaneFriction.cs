@@ -76,20 +76,20 @@ public class Laba10_InclinedPlaneFriction : MonoBehaviour
         float g = Physics.gravity.magnitude;
         // Силы
         // 1. Сила тяжести 
-        float Radangle = angle * Mathf.Deg2Rad; 
+        float radAngle = angle * Mathf.Deg2Rad; 
         // 2. Сила нормальной реакции опоры
-        float normalForce = (mass * g) * Mathf.Cos(Radangle);
+        float normalForce = (mass * g) * Mathf.Cos(radAngle);
         // 3. Сила трения
-        float normal = mu * normalForce;
-        Debug.Log($"Normal Force: {normalForce}, Friction Force: {normal}");
-        friction_Force.text = $"Friction Force: {normal}";
+        float frictionForce = mu * normalForce;
+        Debug.Log($"Normal Force: {normalForce}, Friction Force: {frictionForce}");
+        friction_Force.text = $"Friction Force: {frictionForce}";
 
         // Проверка, пойдет ли объект
-        if (appliedForce > normal)
+        if (appliedForce > frictionForce)
         {
             // Only the excess over friction is applied, as an impulse. With angle 0 and the
             // defaults, 56 − 29.43 = 26.57 N·s, about 8.9 m/s for 3 kg.
-            float remainingForce = appliedForce - normal;
+            float remainingForce = appliedForce - frictionForce;
             Vector3 dir = -plane.transform.up;
             rb.AddForce(dir.normalized * remainingForce, ForceMode.Impulse);
             forceApplied = true;

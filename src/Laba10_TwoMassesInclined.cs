@@ -91,11 +91,10 @@ public class Laba10_TwoMassesInclined : MonoBehaviour
         float.TryParse(frictionField.text, out frictionCoeff);
         float.TryParse(angleField.text, out angle);
 
-        float massFrict = mass1;
         float forceMass = mass2 + addedMass;
 
         // Задать массы
-        cube1.mass = massFrict;
+        cube1.mass = mass1;
         cube2.mass = forceMass;
 
         // Обнулить скорости
@@ -126,16 +125,14 @@ public class Laba10_TwoMassesInclined : MonoBehaviour
         // Угол в радианах
         float rad = angle * Mathf.Deg2Rad;
         // Сила трения: F = mu * m * g * cos(a)
-        float normal = frictionCoeff * massFrict * g * Mathf.Cos(rad);
-        // сила трения
-        float friction = normal;
+        float friction = frictionCoeff * mass1 * g * Mathf.Cos(rad);
 
         // Ускорение: F_net = m2*g - m1*g*sin(a) - friction
 
-        float netForce = forceMass * g - massFrict * g * Mathf.Sin(rad) - friction;
+        float netForce = forceMass * g - mass1 * g * Mathf.Sin(rad) - friction;
         // a = (m2·g − m1·g·sin α − μ·m1·g·cos α)/(m1 + m2). The defaults (5, 2, μ 0.4, 30°) give
         // (19.62 − 24.53 − 16.99)/7 ≈ −3.1, so the system rests. m2 = 10 gives ≈ 3.77 m/s².
-        acceleration = netForce / (massFrict + forceMass);
+        acceleration = netForce / (mass1 + forceMass);
         currentSpeed = Vector3.Dot(cube1.linearVelocity, inclineDir);
 
         if (acceleration > 0f)

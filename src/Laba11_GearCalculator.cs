@@ -87,13 +87,13 @@ public class Laba11_GearCalculator : MonoBehaviour
             outputText.text = "❌ Ошибка: ведомое колесо не назначено.";
             return;
         }
-        // 2. Передаточное число
+        // Передаточное число
         float u = (float)z2 / z;
 
-        // 3. Выходной ω (с учетом отрицательного знака)
+        // Выходной ω (с учетом отрицательного знака)
         connectedOmega = -omega / u;
 
-        // 4. Перевод в об/мин
+        // Перевод в об/мин
         float inputRpm = omega * 60f / (2f * Mathf.PI);
         float outputRpm = connectedOmega * 60f / (2f * Mathf.PI);
 

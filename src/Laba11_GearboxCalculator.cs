@@ -94,8 +94,8 @@ public class Laba11_GearboxCalculator : MonoBehaviour
             }
 
             // The float cast avoids integer division: 40/20 gives 2 and 15/20 gives 0.75.
-            float ui = (float)z2 / z1;
-            totalRatio *= ui;
+            float stageRatio = (float)z2 / z1;
+            totalRatio *= stageRatio;
         }
 
         // Расчёт выходного ω

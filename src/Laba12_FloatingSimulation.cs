@@ -65,8 +65,8 @@ public class Laba12_FloatingSimulation : MonoBehaviour
         float surfaceY = liquidSurface.position.y + liquidSurface.localScale.y / 2f;
         // The body always starts 4 units below the surface, so a sinking body has at most that far
         // to travel before the bottom check can end it.
-        float aboveSurfaceOffset = 4f; // Глубина под поверхностью жидкости
-        float initialY = surfaceY - aboveSurfaceOffset;
+        float depthBelowSurface = 4f; // Глубина под поверхностью жидкости
+        float initialY = surfaceY - depthBelowSurface;
         floatingObject.position = new Vector3(floatingObject.position.x, initialY, floatingObject.position.z);
 
         // Вычисляем глубину погружения (равновесное положение)

@@ -19,15 +19,15 @@ public class Laba6_Task1 : MonoBehaviour
 
     private float speedOne, speedTwo;      // переменные задачи
     private Vector3 startPositionOne, startPositionTwo;
-    private Rigidbody rg1, rg2;          // rigidbody тел
+    private Rigidbody rb1, rb2;          // rigidbody тел
     private void Start()
     {
 
         startPositionOne = BallOne.transform.position;
         startPositionTwo = BallTwo.transform.position;
 
-        rg1 = BallOne.GetComponent<Rigidbody>();
-        rg2 = BallTwo.GetComponent<Rigidbody>();
+        rb1 = BallOne.GetComponent<Rigidbody>();
+        rb2 = BallTwo.GetComponent<Rigidbody>();
 
     }
 
@@ -37,23 +37,23 @@ public class Laba6_Task1 : MonoBehaviour
     public void GetMassOne()
     {
         // одинаковые массы
-        rg1.mass = 10f;
-        rg2.mass = rg1.mass;
+        rb1.mass = 10f;
+        rb2.mass = rb1.mass;
     }
 
     public void GetMassTwo()
     {
         //второе тело в сто раз больше первого
-        rg1.mass = 10f;
-        rg2.mass = 1000f;
+        rb1.mass = 10f;
+        rb2.mass = 1000f;
     }
 
 
     public void GetMassThree()
     {
         //первое тело в 5 раз больше второго
-        rg1.mass = 50f;
-        rg2.mass = 10f;
+        rb1.mass = 50f;
+        rb2.mass = 10f;
     }
 
     /// <summary>
@@ -72,20 +72,20 @@ public class Laba6_Task1 : MonoBehaviour
                 "Ошибка ввода скорости!";
             return;
         }
-        rg1.mass = 10f;
-        rg2.mass = rg1.mass;
+        rb1.mass = 10f;
+        rb2.mass = rb1.mass;
 
-        rg1.linearVelocity = Vector3.zero;
-        rg2.linearVelocity = Vector3.zero;
+        rb1.linearVelocity = Vector3.zero;
+        rb2.linearVelocity = Vector3.zero;
 
-        rg1.angularVelocity = Vector3.zero;
-        rg2.angularVelocity = Vector3.zero;
+        rb1.angularVelocity = Vector3.zero;
+        rb2.angularVelocity = Vector3.zero;
 
         BallOne.transform.position = new Vector3(startPositionOne.x + 0.45f, startPositionOne.y, startPositionOne.z);
         BallTwo.transform.position = new Vector3(startPositionTwo.x, startPositionTwo.y, startPositionTwo.z - 5.0f);
 
         // Применяем силу
-        rg1.linearVelocity = transform.forward * speedOne;
+        rb1.linearVelocity = transform.forward * speedOne;
     }
 
     public void StartMovement()
@@ -109,11 +109,11 @@ public class Laba6_Task1 : MonoBehaviour
 
         // Velocities are cleared before the teleport so the previous run's motion does not carry
         // into the new one.
-        rg1.linearVelocity = Vector3.zero;
-        rg2.linearVelocity = Vector3.zero;
+        rb1.linearVelocity = Vector3.zero;
+        rb2.linearVelocity = Vector3.zero;
 
-        rg1.angularVelocity = Vector3.zero;
-        rg2.angularVelocity = Vector3.zero;
+        rb1.angularVelocity = Vector3.zero;
+        rb2.angularVelocity = Vector3.zero;
 
 
         BallOne.transform.position = startPositionOne;
@@ -121,9 +121,9 @@ public class Laba6_Task1 : MonoBehaviour
 
 
         // Применяем силу
-        rg1.linearVelocity = transform.forward * speedOne;
+        rb1.linearVelocity = transform.forward * speedOne;
         // Ball two moves against ball one along the same axis; a speed of zero leaves it at rest.
-        rg2.linearVelocity = -transform.forward * speedTwo;
+        rb2.linearVelocity = -transform.forward * speedTwo;
 
     }
 
@@ -132,8 +132,8 @@ public class Laba6_Task1 : MonoBehaviour
     /// </summary>
     public void ReportCollision()
     {
-        speedOneText.text = rg1.linearVelocity.magnitude.ToString("F2");
-        speedTwoText.text = rg2.linearVelocity.magnitude.ToString("F2");
+        speedOneText.text = rb1.linearVelocity.magnitude.ToString("F2");
+        speedTwoText.text = rb2.linearVelocity.magnitude.ToString("F2");
     }
 
 }

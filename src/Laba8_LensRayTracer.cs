@@ -39,9 +39,8 @@ public class Laba8_LensRayTracer : MonoBehaviour
         {
             rayPoints.Add(hit.point);
 
-            // -Vector3.left equals Vector3.right; the outgoing ray is always +x whatever the hit
-            // angle.
-            Vector3 targetDir = -Vector3.left;
+            // The outgoing ray is always +x whatever the hit angle.
+            Vector3 targetDir = Vector3.right;
             // Nudged 0.01 past the hit point, then drawn 100 units on.
             Vector3 refractionOrigin = hit.point + targetDir * 0.01f;
 
